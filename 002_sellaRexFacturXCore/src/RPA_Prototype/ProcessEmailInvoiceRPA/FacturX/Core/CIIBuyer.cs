@@ -1,0 +1,102 @@
+namespace sellaRex.FacturX.Core.CIIExtensions
+{
+    using System;
+    using System.Linq;
+
+    using sellaRex.FacturX.Core.D22B;
+
+    /// <summary>
+    /// Class CIIBuyer.
+    /// Implements the <see cref="CIITradeParty" />
+    /// Implements the <see cref="ICIIActor" />
+    /// </summary>
+    /// <seealso cref="CIITradeParty" />
+    /// <seealso cref="ICIIActor" />
+    public class CIIBuyer : CIITradeParty, ICIIActor
+    {
+        /// <summary>
+        /// The allowed identifier scheme i ds
+        /// </summary>
+        private static readonly string[] AllowedIdentifierSchemeIDs = new string[] { "0223", "0227", "0228", "0229", "0226" };
+
+        /// <summary>
+        /// Gets or sets the siret.
+        /// </summary>
+        /// <value>The siret.</value>
+        public string? Siret { get; private set; }
+
+        /// <summary>
+        /// Gets or sets the routing code.
+        /// </summary>
+        /// <value>The routing code.</value>
+        public string? RoutingCode { get; private set; }
+
+        /// <summary>
+        /// Gets or sets the invoicing address.
+        /// </summary>
+        /// <value>The invoicing address.</value>
+        public string? InvoicingAddress { get; private set; }
+
+        string? ICIIActor.ElectronicAddress => InvoicingAddress;
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="CIIBuyer"/> class.
+        /// </summary>
+        /// <param name="node">The node.</param>
+        internal CIIBuyer(TradePartyType node)
+            : base(node)
+        {
+            RoutingCode = ExtractRoutingCode(node);
+            Siret = ExtractSiret(node);
+            Identifier = ExtractIdentifier(node);
+            InvoicingAddress = Array.Find(
+                node.URIUniversalCommunication ?? Array.Empty<UniversalCommunicationType>(),
+                s => s.URIID.schemeID == "0225")?.URIID?.Value;
+        }
+
+        /// <summary>
+        /// Extracts the identifier.
+        /// </summary>
+        /// <param name="node">The node.</param>
+        /// <returns>System.String.</returns>
+        private static string ExtractIdentifier(TradePartyType node)
+        {
+            if (node.SpecifiedLegalOrganization?.ID?.schemeID == "0002")
+            {
+                return node.SpecifiedLegalOrganization.ID.Value;
+            }
+
+            var identifierSchemeID = AllowedIdentifierSchemeIDs.Intersect(
+                node.GlobalID?.Select(id => id.schemeID) ?? Array.Empty<string>()).SingleOrDefault();
+
+            if (!string.IsNullOrEmpty(identifierSchemeID))
+            {
+                return node.GlobalID!.Single(id => id.schemeID == identifierSchemeID).Value;
+            }
+
+            return string.Empty;
+        }
+
+        /// <summary>
+        /// Extracts the routing code.
+        /// </summary>
+        /// <param name="node">The node.</param>
+        /// <returns>System.String.</returns>
+        private static string? ExtractRoutingCode(TradePartyType node)
+        {
+            return Array.Find(node.GlobalID ?? Array.Empty<IDType>(), s => s.schemeID == "0224")
+                ?.Value;
+        }
+
+        /// <summary>
+        /// Extracts the siret.
+        /// </summary>
+        /// <param name="node">The node.</param>
+        /// <returns>System.String.</returns>
+        private static string? ExtractSiret(TradePartyType node)
+        {
+            return Array.Find(node.GlobalID ?? Array.Empty<IDType>(), id => id.schemeID == "0009")
+                ?.Value;
+        }
+    }
+}

@@ -1,0 +1,97 @@
+namespace sellaRex.FacturX.Core.CIIExtensions
+{
+    using System;
+    using System.Linq;
+
+    using sellaRex.FacturX.Core.D22B;
+
+    /// <summary>
+    /// Class CIISeller.
+    /// Implements the <see cref="CIITradeParty" />
+    /// Implements the <see cref="ICIIActor" />
+    /// </summary>
+    /// <seealso cref="CIITradeParty" />
+    /// <seealso cref="ICIIActor" />
+    public class CIISeller : CIITradeParty, ICIIActor
+    {
+        /// <summary>
+        /// The allowed identifier scheme i ds
+        /// </summary>
+        private static readonly string[] AllowedIdentifierSchemeIDs = { "0223", "0227", "0228", "0229", "0226" };
+
+        /// <summary>
+        /// Gets or sets the siret.
+        /// </summary>
+        /// <value>The siret.</value>
+        public string? Siret { get; private set; }
+
+        /// <summary>
+        /// Gets or sets the routing code.
+        /// </summary>
+        /// <value>The routing code.</value>
+        public string? RoutingCode { get; private set; }
+
+        /// <summary>
+        /// Gets or sets the electronic address.
+        /// </summary>
+        /// <value>The electronic address.</value>
+        public string? ElectronicAddress { get; private set; }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="CIISeller"/> class.
+        /// </summary>
+        /// <param name="node">The node.</param>
+        internal CIISeller(TradePartyType node)
+            : base(node)
+        {
+            var identifier = Array.Find(node.GlobalID ?? Array.Empty<IDType>(), id => id.schemeID == "0009")?.Value;
+            if (identifier == null)
+            {
+                identifier = Array.Find(node.ID ?? Array.Empty<IDType>(), id => id.schemeID == "0009")?.Value;
+            }
+
+            Siret = identifier;
+            Identifier = ExtractIdentifier(node);
+            RoutingCode = Array.Find(node.GlobalID ?? Array.Empty<IDType>(), s => s.schemeID == "0224")
+                ?.Value;
+            ElectronicAddress = Array.Find(
+                node.URIUniversalCommunication ?? Array.Empty<UniversalCommunicationType>(),
+                s => s.URIID.schemeID == "0225")?.URIID?.Value;
+        }
+
+        private string ExtractIdentifier(TradePartyType node)
+        {
+            if (node.SpecifiedLegalOrganization?.ID?.schemeID == "0002")
+            {
+                return node.SpecifiedLegalOrganization.ID.Value;
+            }
+
+            var tppIdentifier = node.ID ?? Array.Empty<IDType>();
+
+            // 1st try : look in ram/ID. BR-CO-26 defines which scheme id is allowed
+            if (tppIdentifier.Select(id => id.schemeID).Intersect(AllowedIdentifierSchemeIDs).Any())
+            {
+                return tppIdentifier.First(id => AllowedIdentifierSchemeIDs.Contains(id.schemeID)).Value;
+            }
+
+            var identifierSchemeID = AllowedIdentifierSchemeIDs
+                .Intersect(node.GlobalID?.Select(id => id.schemeID) ?? Array.Empty<string>())
+                .SingleOrDefault();
+            if (!string.IsNullOrEmpty(identifierSchemeID))
+            {
+                return node.GlobalID!.Single(id => id.schemeID == identifierSchemeID).Value;
+            }
+            else
+            {
+                if (!string.IsNullOrWhiteSpace(Siret))
+                {
+                    return Siret.Substring(0, 9);
+                }
+                else
+                {
+                    throw new ArgumentException("The seller identifier is mandatory", nameof(node));
+                }
+            }
+        }
+    }
+}

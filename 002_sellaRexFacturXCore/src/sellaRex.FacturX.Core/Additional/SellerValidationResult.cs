@@ -1,0 +1,10 @@
+namespace sellaRex.FacturX.Core.Validator
+{
+    public enum FacturXSellerValidationResult
+    {
+        InvalidUnknown,
+        InvalidAddressingline,
+        MissingRegimeDeclaration,
+        Success = 99
+    }
+}
