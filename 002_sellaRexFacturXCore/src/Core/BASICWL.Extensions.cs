@@ -1,3 +1,5 @@
+using sellaRex.FacturX.Core.D22B;
+
 namespace sellaRex.FacturX.Core.BASICWL
 {
     [System.Serializable]

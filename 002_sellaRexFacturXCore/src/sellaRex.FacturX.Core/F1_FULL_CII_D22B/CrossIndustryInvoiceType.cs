@@ -3,6 +3,7 @@ using System.CodeDom.Compiler;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Xml.Serialization;
+using sellaRex.FacturX.Core.D22B;
 
 namespace sellaRex.FacturX.Core.F1_FULL_CII_D22B;
 

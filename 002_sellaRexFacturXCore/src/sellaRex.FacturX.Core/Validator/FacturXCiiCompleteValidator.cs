@@ -80,7 +80,7 @@ namespace sellaRex.FacturX.Core.Validator
                 ciiPayload,
                 includeErrorDetails,
                 language,
-                cleanContent: true,
+                continueOnError: true,
                 treatReportsAsErrors: treatReportsAsErrors,
                 cancellationToken
             );

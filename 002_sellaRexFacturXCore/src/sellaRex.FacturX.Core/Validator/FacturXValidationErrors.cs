@@ -101,7 +101,7 @@ namespace sellaRex.FacturX.Core.Validator
             { Name.BuyerNotVatSubjected, ("REJ_ADR", "Rejection on addressingline control", "Rejet sur Contrôle d'adressage ") },
         };
 
-        public static (string, string, string, string) GetErrorMessage(Name code, Language language = Language.EN)
+        public static (string Code, string Message, string AfnorReasonCode, string AfnorReasonMessage) GetErrorMessage(Name code, Language language = Language.EN)
         {
             if (!ErrorMessages.TryGetValue(code, out var defaultMessage)) return ("vld", "Unknown error code", null, null);
             if (!ErrorAfnorMessages.TryGetValue(code, out var afnorMessage)) afnorMessage = (null, null, null);

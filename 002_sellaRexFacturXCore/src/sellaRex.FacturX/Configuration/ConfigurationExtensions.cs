@@ -1,7 +1,7 @@
 using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.DependencyInjection.Extensions;
 using sellaRex.FacturX.Core.Validator;
-using sellaRex.FacturX.Core.Validator.AdditionalValidators;
+using static sellaRex.FacturX.Core.Validator.AdditionalValidators;
 using sellaRex.FacturX.Core.FunctionalValidator;
 
 namespace sellaRex.FacturX.Core.Configuration;

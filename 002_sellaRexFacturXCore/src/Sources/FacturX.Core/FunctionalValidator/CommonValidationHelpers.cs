@@ -742,7 +742,7 @@ internal static class CommonValidationHelpers
             return rt switch
             {
                 XPath2ResultType.Boolean => (bool)result!,
-                XPath2ResultType.None => false,
+                XPath2ResultType.Error => false,
                 XPath2ResultType.NodeSet => ((XPath2NodeIterator)result!).Count != 0,
                 XPath2ResultType.Number => int.TryParse(result!.ToString(), out var _),
                 XPath2ResultType.String => EvaluateResultByRuntimeType(result),
@@ -1055,7 +1055,7 @@ internal static class CommonValidationHelpers
         out object result,
         out bool usedFallback)
     {
-        returnType = XPath2ResultType.None;
+        returnType = XPath2ResultType.Error;
         result = null;
         usedFallback = false;
 

@@ -30,8 +30,8 @@ public sealed class FacturXValidationResult
     public static FacturXValidationResult FromFailure(
         string failureCode,
         string failureMessage,
-        string afnorReasonCode,
-        string afnorReasonMessage,
+        string afnorReasonCode = null,
+        string afnorReasonMessage = null,
         Dictionary<string, string> details = null)
     {
         return new FacturXValidationResult(new[]
@@ -43,14 +43,14 @@ public sealed class FacturXValidationResult
     public static FacturXValidationResult FromFailure(
         (string Code, string Message, string AfnorReasonCode, string AfnorReasonMessage
             ) validationFailure,
-        Dictionary<string, string> details = null)
+        Dictionary<string, string> dynamicParameters = null)
     {
         return FromFailure(
             validationFailure.Code,
             validationFailure.Message,
             validationFailure.AfnorReasonCode,
             validationFailure.AfnorReasonMessage,
-            details);
+            dynamicParameters);
     }
 
     public static FacturXValidationResult FromWarning(

@@ -1,0 +1,34 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Xml.Serialization;
+
+namespace sellaRex.FacturX.Core.CDAR
+{
+    /// <remarks/>
+    [XmlType(Namespace = "urn:un:unece:uncefact:data:standard:UnqualifiedDataType:100")]
+    [Serializable]
+    [DebuggerStepThrough]
+    [DesignerCategory("code")]
+    public class CodeType
+    {
+        private string listIDField;
+        private string valueField;
+
+        /// <remarks/>
+        [XmlAttribute(DataType = "token")]
+        public string listID
+        {
+            get => this.listIDField;
+            set => this.listIDField = value;
+        }
+
+        /// <remarks/>
+        [XmlText(DataType = "token")]
+        public string Value
+        {
+            get => this.valueField;
+            set => this.valueField = value;
+        }
+    }
+}

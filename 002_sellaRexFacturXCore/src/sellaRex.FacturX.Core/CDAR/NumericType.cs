@@ -1,0 +1,25 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Xml.Serialization;
+
+namespace sellaRex.FacturX.Core.CDAR
+{
+    /// <remarks/>
+    [XmlType(Namespace = "urn:un:unece:uncefact:data:standard:UnqualifiedDataType:100")]
+    [Serializable]
+    [DebuggerStepThrough]
+    [DesignerCategory("code")]
+    public class NumericType
+    {
+        private decimal valueField;
+
+        /// <remarks/>
+        [XmlText]
+        public decimal Value
+        {
+            get => this.valueField;
+            set => this.valueField = value;
+        }
+    }
+}

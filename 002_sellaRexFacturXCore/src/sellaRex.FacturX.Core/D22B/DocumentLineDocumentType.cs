@@ -1,0 +1,24 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Xml.Serialization;
+
+namespace sellaRex.FacturX.Core.D22B
+{
+    /// <remarks/>
+    [XmlType(Namespace = "urn:un:unece:uncefact:data:standard:ReusableAggregateBusinessInformationEntity:100")]
+    [Serializable]
+    [DebuggerStepThrough]
+    [DesignerCategory("code")]
+    public class DocumentLineDocumentType
+    {
+        private IDType lineIDField;
+
+        /// <remarks/>
+        public IDType LineID
+        {
+            get => this.lineIDField;
+            set => this.lineIDField = value;
+        }
+    }
+}

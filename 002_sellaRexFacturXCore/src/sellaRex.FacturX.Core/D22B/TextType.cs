@@ -1,0 +1,25 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Xml.Serialization;
+
+namespace sellaRex.FacturX.Core.D22B
+{
+    /// <remarks/>
+    [XmlType(Namespace = "urn:un:unece:uncefact:data:standard:UnqualifiedDataType:100")]
+    [Serializable]
+    [DebuggerStepThrough]
+    [DesignerCategory("code")]
+    public class TextType
+    {
+        private string valueField;
+
+        /// <remarks/>
+        [XmlText]
+        public string Value
+        {
+            get => this.valueField;
+            set => this.valueField = value;
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Xml.Serialization;
+
+namespace sellaRex.FacturX.Core.D22B
+{
+    /// <remarks/>
+    [XmlType(Namespace = "urn:un:unece:uncefact:data:standard:ReusableAggregateBusinessInformationEntity:100")]
+    [Serializable]
+    [DebuggerStepThrough]
+    [DesignerCategory("code")]
+    public class TradePriceType
+    {
+        private AmountType[] chargeAmountField;
+
+        /// <remarks/>
+        [XmlElement("ChargeAmount")]
+        public AmountType[] ChargeAmount
+        {
+            get => this.chargeAmountField;
+            set => this.chargeAmountField = value;
+        }
+    }
+}
