@@ -62,6 +62,7 @@ internal class FacturXValidator : IFacturXValidator
         FacturXValidationErrors.Language language = FacturXValidationErrors.Language.EN,
         CancellationToken cancellationToken = default)
     {
+        _validationErrors.Clear();
         try
         {
             payload.Position = 0;
