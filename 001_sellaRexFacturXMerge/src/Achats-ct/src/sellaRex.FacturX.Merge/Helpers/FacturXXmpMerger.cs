@@ -144,8 +144,9 @@ namespace sellaRex.FacturX.Merge.Helpers
                 metaDict.Elements["/Type"] = new PdfName("/Metadata");
                 metaDict.Elements["/Subtype"] = new PdfName("/XML");
                 metaDict.CreateStream(bytes);
+                document.Internals.AddObject(metaDict);
 
-                document.Internals.Catalog.Elements["/Metadata"] = metaDict;
+                document.Internals.Catalog.Elements["/Metadata"] = metaDict.Reference;
             }
         }
 
