@@ -116,8 +116,8 @@ public class Program
 
         // Print summary to console
         Console.WriteLine("\n=== PERFORMANCE SUMMARY ===");
-        Console.WriteLine($"Cold Start (1st validation): ~{summary.Reports[0].ResultStatistics?.Mean}ms");
-        Console.WriteLine($"Warm validation (cache HIT): ~{summary.Reports[1].ResultStatistics?.Mean}ms");
+        Console.WriteLine($"Cold Start (1st validation): ~{summary.Reports[0].ResultStatistics?.Mean / 1_000_000:F3}ms");
+        Console.WriteLine($"Warm validation (cache HIT): ~{summary.Reports[1].ResultStatistics?.Mean / 1_000_000:F3}ms");
         Console.WriteLine($"Improvement: {summary.Reports[0].ResultStatistics?.Mean / summary.Reports[1].ResultStatistics?.Mean:F1}x faster");
         Console.WriteLine("\nFor Azure Functions:");
         Console.WriteLine("- First invocation after cold start: slower (cache population)");
