@@ -44,7 +44,7 @@ public class CdarAndFlux10ValidatorTests
     [InlineData("vld-0014", "<?xml version=\"1.0\" encoding=\"UTF-8\"?>", "not xml")]
     public async Task CdarMessagesAreCheckedAgainstSchemaAndLifeCycleRules(string codes, params string[] edits)
     {
-        var result = await Get<IFacturXCdarValidator>().ValidateFacturXCdar(Document(Cdar, FacturXValidatorTests.Pairs(edits)));
+        var result = await Get<IFacturXCdarValidator>().ValidateFacturXCdar(Document(Cdar, Pairs(edits)));
         Assert.Equal(codes.Split(';', System.StringSplitOptions.RemoveEmptyEntries), Codes(result));
     }
 
@@ -72,7 +72,7 @@ public class CdarAndFlux10ValidatorTests
     [InlineData("vld-0019 S3.01;vld-0019 S3.02", "<TaxableAmount>1000.00<", "<TaxableAmount>0<")]
     public async Task Flux10ReportsAreCheckedAgainstSchemaAndRules(string codes, params string[] edits)
     {
-        var result = await Get<IFacturXFlux10Validator>().ValidateFacturXFlux10(Document(Flux10, FacturXValidatorTests.Pairs(edits)));
+        var result = await Get<IFacturXFlux10Validator>().ValidateFacturXFlux10(Document(Flux10, Pairs(edits)));
         Assert.Equal(codes.Split(';', System.StringSplitOptions.RemoveEmptyEntries), Codes(result));
     }
 

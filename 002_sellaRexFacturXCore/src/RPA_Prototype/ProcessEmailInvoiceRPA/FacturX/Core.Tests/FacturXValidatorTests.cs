@@ -16,8 +16,6 @@ public class FacturXValidatorTests
 
     private static MemoryStream InvoiceWith(params (string, string)[] edits) => Document(Invoice, edits);
 
-    internal static (string, string)[] Pairs(string[] edits) => edits.Chunk(2).Select(p => (p[0], p[1])).ToArray();
-
     private static string[] Codes(FacturXValidationResult result) => result.ErrorsAndWarnings.Select(f => f.Code).ToArray();
 
     [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
@@ -50,4 +51,7 @@ internal static class TestData
 
         return new MemoryStream(Encoding.UTF8.GetBytes(text));
     }
+
+    /// <summary>Edits given in a theory's data as from, to, from, to...</summary>
+    public static (string From, string To)[] Pairs(string[] edits) => edits.Chunk(2).Select(p => (p[0], p[1])).ToArray();
 }
