@@ -43,7 +43,7 @@ namespace sellaRex.FacturX.Merge.Helpers
 
             var catalog = document.Internals.Catalog;
 
-            var afArray = catalog.Elements["/AF"] as PdfArray
+            var afArray = catalog.Elements.GetArray("/AF")
                           ?? new PdfArray(document);
 
             if (catalog.Elements["/AF"] == null)
@@ -51,7 +51,7 @@ namespace sellaRex.FacturX.Merge.Helpers
 
             afArray.Elements.Add(filespecRef);
 
-            var namesDict = catalog.Elements["/Names"] as PdfDictionary;
+            var namesDict = catalog.Elements.GetDictionary("/Names");
             if (namesDict == null)
             {
                 namesDict = new PdfDictionary(document);
@@ -59,7 +59,7 @@ namespace sellaRex.FacturX.Merge.Helpers
                 catalog.Elements["/Names"] = namesDict.Reference;
             }
 
-            var embedded = namesDict.Elements["/EmbeddedFiles"] as PdfDictionary;
+            var embedded = namesDict.Elements.GetDictionary("/EmbeddedFiles");
             if (embedded == null)
             {
                 embedded = new PdfDictionary(document);
@@ -67,7 +67,7 @@ namespace sellaRex.FacturX.Merge.Helpers
                 namesDict.Elements["/EmbeddedFiles"] = embedded.Reference;
             }
 
-            var namesArray = embedded.Elements["/Names"] as PdfArray;
+            var namesArray = embedded.Elements.GetArray("/Names");
             if (namesArray == null)
             {
                 namesArray = new PdfArray(document);

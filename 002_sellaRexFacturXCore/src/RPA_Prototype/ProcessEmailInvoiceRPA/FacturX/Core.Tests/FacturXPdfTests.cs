@@ -8,6 +8,7 @@ using PdfSharpCore.Pdf;
 using PdfSharpCore.Pdf.Advanced;
 using PdfSharpCore.Pdf.IO;
 using sellaRex.FacturX.Merge;
+using sellaRex.FacturX.Merge.Helpers;
 using Xunit;
 
 namespace sellaRex.FacturX.Core.Tests;
@@ -65,6 +66,21 @@ public class FacturXPdfTests
         Assert.False(service.IsPDFA3(attached));
         using var extracted = await new FacturXPdfExtractor().Extract(new MemoryStream(attached));
         Assert.Equal(InvoiceXml, ((MemoryStream)extracted).ToArray());
+    }
+
+    [Fact]
+    public void BuildingKeepsTheFilesAlreadyEmbeddedInThePdf()
+    {
+        using var notes = PdfReader.Open(new MemoryStream(PlainPdf()), PdfDocumentOpenMode.Modify);
+        PdfEmbedding.AttachXml(notes, Encoding.UTF8.GetBytes("<notes/>"), "notes.xml");
+        using var saved = new MemoryStream();
+        notes.Save(saved);
+
+        var facturX = new FacturXService().BuildFacturX(saved.ToArray(), InvoiceXml);
+
+        using var document = PdfReader.Open(new MemoryStream(facturX), PdfDocumentOpenMode.ReadOnly);
+        var names = document.Internals.Catalog.Elements.GetDictionary("/Names")!.Elements.GetDictionary("/EmbeddedFiles")!.Elements.GetArray("/Names")!;
+        Assert.Equal(["notes.xml", "factur-x.xml"], names.Elements.OfType<PdfString>().Select(name => name.Value));
     }
 
     [Fact]
