@@ -79,7 +79,7 @@ public static class FacturXCdarSerializer
     public static CrossDomainAcknowledgementAndResponseType? Deserialize(Stream stream)
     {
         if (stream == null) throw new ArgumentNullException(nameof(stream));
-        stream.Position = 0;
+        if (stream.CanSeek) stream.Position = 0;
         using var reader = XmlReader.Create(stream);
         return (CrossDomainAcknowledgementAndResponseType?)CdarSerializer.Deserialize(reader);
     }
@@ -94,7 +94,7 @@ public static class FacturXCdarSerializer
     public static async Task<CrossDomainAcknowledgementAndResponseType?> DeserializeAsync(Stream stream, CancellationToken cancellationToken = default)
     {
         if (stream == null) throw new ArgumentNullException(nameof(stream));
-        stream.Position = 0;
+        if (stream.CanSeek) stream.Position = 0;
         using var ms = new MemoryStream();
         await stream.CopyToAsync(ms, 81920, cancellationToken);
         ms.Position = 0;

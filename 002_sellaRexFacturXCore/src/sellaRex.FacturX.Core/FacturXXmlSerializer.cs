@@ -28,7 +28,7 @@ public static class FacturXXmlSerializer
     {
         var serializer = new XmlSerializer(typeof(TModel));
         
-        stream.Position = 0;
+        if (stream.CanSeek) stream.Position = 0;
         using var reader = XmlReader.Create(stream);
         return (TModel?)serializer.Deserialize(reader);
     }

@@ -39,7 +39,7 @@ public class CdarSerializerTests
     }
 
     [Fact]
-    public void CdarFileIsReadIntoTheModel()
+    public async Task CdarFileIsReadIntoTheModel()
     {
         using var file = File.OpenRead(ValidCdar);
         var cdar = FacturXCdarSerializer.Deserialize(file)!;
@@ -54,5 +54,8 @@ public class CdarSerializerTests
         Assert.Equal(("F2026-0042", "20261115", "210"),
             (reference.IssuerAssignedID.Value, reference.FormattedIssueDateTime.DateTimeString.Value, reference.ProcessConditionCode.Value));
         Assert.Equal("Taux de TVA erroné", reference.SpecifiedDocumentStatus[0].Reason[0].Value);
+
+        Assert.Equal(cdar.ExchangedDocument.ID.Value, FacturXCdarSerializer.Deserialize(TestData.Unseekable(ValidCdar))!.ExchangedDocument.ID.Value);
+        Assert.Equal(cdar.ExchangedDocument.ID.Value, (await FacturXCdarSerializer.DeserializeAsync(TestData.Unseekable(ValidCdar)))!.ExchangedDocument.ID.Value);
     }
 }

@@ -83,6 +83,7 @@ public class CiiModelTests
         Assert.Equal(BusinessProcessTypeCode.Goods, cii.GetContext().BusinessProcessType);
         Assert.Equal(new DateTime(2026, 11, 10), cii.GetDelivery().DeliveryDate);
         Assert.Equal(FacturXFormat.Basic, cii.ParseFormat());
+        Assert.Equal(header.Number, FacturXXmlSerializer.Deserialize(TestData.Unseekable(ValidBasicInvoice))!.GetHeader().Number);
     }
 
     [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using Microsoft.Extensions.Configuration;
@@ -50,6 +51,19 @@ internal static class TestData
         }
 
         return new MemoryStream(Encoding.UTF8.GetBytes(text));
+    }
+
+    /// <summary>A test document as a request body gives it: read once, from the start, with no seeking.</summary>
+    public static Stream Unseekable(string path)
+    {
+        var compressed = new MemoryStream();
+        using (var gzip = new GZipStream(compressed, CompressionLevel.Fastest, leaveOpen: true))
+        {
+            gzip.Write(File.ReadAllBytes(path));
+        }
+
+        compressed.Position = 0;
+        return new GZipStream(compressed, CompressionMode.Decompress);
     }
 
     /// <summary>Edits given in a theory's data as from, to, from, to...</summary>
