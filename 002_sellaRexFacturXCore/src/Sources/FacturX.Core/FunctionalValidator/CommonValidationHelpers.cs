@@ -695,8 +695,7 @@ internal static class CommonValidationHelpers
                 if (allNodes == false)
                 {
                     // iterate on path2result
-                    var nodes = xPath2Result.FirstOrDefault();
-                    if (nodes != null && (!bool.TryParse(nodes.Value, out var res) || res == false))
+                    if (xPath2Result.Any(nodes => !bool.TryParse(nodes.Value, out var res) || res == false))
                     {
                         return HandleValidationFailure(conformanceLevel, validationRule, rule, nav, includeErrorDetails, facturXValidationErrorsName, language: language, schematronContext: schematronContext, evaluatedVariables: evaluatedVariables);
                     }

@@ -1,9 +1,14 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
+using System.Xml;
+using System.Xml.XPath;
 using sellaRex.FacturX.Core.FunctionalValidator;
+using sellaRex.FacturX.Core.FunctionalValidator.Types;
 using sellaRex.FacturX.Core.Validator;
 using Xunit;
+using Assert = Xunit.Assert;
 using static sellaRex.FacturX.Core.Tests.TestData;
 
 namespace sellaRex.FacturX.Core.Tests;
@@ -81,6 +86,18 @@ public class FunctionalValidatorTests
         var reported = Assert.Single((await validator.ValidateFacturXData(InvoiceWith(twoNotes), false, FacturXValidationErrors.Language.EN, true, treatReportsAsErrors: true)).Errors);
         Assert.Equal(("vld-0026", "BR-FR-09", "report"), (reported.Code, reported.Details!["Code"], reported.Details["RuleType"]));
         Assert.True((await validator.ValidateFacturXData(InvoiceWith(twoNotes), false, FacturXValidationErrors.Language.EN, true, treatReportsAsErrors: false)).IsValid);
+    }
+
+    [Fact]
+    public void ForTestFailsWhenAnyOfItsValuesIsFalse()
+    {
+        var invoice = new XPathDocument(new StringReader("<Lines><Quantity>1</Quantity><Quantity>2</Quantity></Lines>")).CreateNavigator();
+        FacturXValidationResult Evaluate(string test) => CommonValidationHelpers.EvaluateRuleForNode(invoice,
+            "EN16931", new FunctionalValidator.Types.Assert { Test = test, Id = "BR-Q" }, new Rule { Context = "/Lines" }, new Dictionary<XmlQualifiedName, string>(),
+            new XmlNamespaceManager(invoice.NameTable), FacturXValidationErrors.Name.FunctionalComplianceFailed, false);
+
+        Assert.True(Evaluate("for $q in /Lines/Quantity return $q < 3").IsValid);
+        Assert.False(Evaluate("for $q in /Lines/Quantity return $q < 2").IsValid);
     }
 
     [Fact]
