@@ -108,7 +108,7 @@ namespace sellaRex.FacturX.Core.FunctionalValidator
                 {
                     ConformanceLevelResult = conformanceResult,
                     FrenchSemanticResult = notApplicable,
-                    OverallResult = notApplicable,
+                    OverallResult = conformanceResult,
                     DetectedFormat = facturXFormat
                 };
             }
