@@ -24,8 +24,8 @@ public static class EnumHelper
         var enumType = typeof(T);
         foreach (var field in enumType.GetFields())
         {
-            if (Attribute.GetCustomAttribute(field, typeof(XmlEnumAttribute)) is XmlEnumAttribute attribute 
-                && attribute.Name == xmlValue)
+            var attribute = Attribute.GetCustomAttribute(field, typeof(XmlEnumAttribute)) as XmlEnumAttribute;
+            if (field.IsStatic && (attribute?.Name ?? field.Name) == xmlValue)
             {
                 var value = field.GetValue(null);
                 if (value != null)

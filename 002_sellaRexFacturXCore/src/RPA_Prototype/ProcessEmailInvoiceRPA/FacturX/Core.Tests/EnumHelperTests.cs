@@ -18,6 +18,7 @@ public class EnumHelperTests
         Assert.Equal("KGM", EnumHelper.GetXmlEnumValue(UnitCode.Kilogram));
         Assert.Equal(UnitCode.Kilogram, EnumHelper.GetEnumFromXmlValue<UnitCode>("KGM"));
         Assert.Equal("Undeclared", EnumHelper.GetXmlEnumValue(UnitCode.Undeclared));
+        Assert.Equal(UnitCode.Undeclared, EnumHelper.GetEnumFromXmlValue<UnitCode>("Undeclared"));
         Assert.Equal(UnitCode.Unit, EnumHelper.GetEnumFromXmlValue<UnitCode>("XXX"));
         Assert.Equal("B2B", EnumHelper.GetXmlEnumValue(sellaRex.FacturX.Core.CIIExtensions.CIIProcessingInstruction.B2B));
     }
