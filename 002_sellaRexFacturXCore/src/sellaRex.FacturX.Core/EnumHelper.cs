@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Xml.Serialization;
 
 namespace sellaRex.FacturX.Core;
@@ -22,10 +23,10 @@ public static class EnumHelper
     {
         // Find the enum type's fields
         var enumType = typeof(T);
-        foreach (var field in enumType.GetFields())
+        foreach (var field in enumType.GetFields(BindingFlags.Public | BindingFlags.Static))
         {
             var attribute = Attribute.GetCustomAttribute(field, typeof(XmlEnumAttribute)) as XmlEnumAttribute;
-            if (field.IsStatic && (attribute?.Name ?? field.Name) == xmlValue)
+            if ((attribute?.Name ?? field.Name) == xmlValue)
             {
                 var value = field.GetValue(null);
                 if (value != null)

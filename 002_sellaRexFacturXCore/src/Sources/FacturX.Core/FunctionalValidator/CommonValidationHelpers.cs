@@ -695,7 +695,7 @@ internal static class CommonValidationHelpers
                 if (allNodes == false)
                 {
                     // iterate on path2result
-                    if (xPath2Result.Any(nodes => !bool.TryParse(nodes.Value, out var res) || res == false))
+                    if (xPath2Result.Any(item => !bool.TryParse(item.Value, out var res) || res == false))
                     {
                         return HandleValidationFailure(conformanceLevel, validationRule, rule, nav, includeErrorDetails, facturXValidationErrorsName, language: language, schematronContext: schematronContext, evaluatedVariables: evaluatedVariables);
                     }

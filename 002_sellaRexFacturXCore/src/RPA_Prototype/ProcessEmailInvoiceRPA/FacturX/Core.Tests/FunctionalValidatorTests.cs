@@ -5,10 +5,8 @@ using System.Threading.Tasks;
 using System.Xml;
 using System.Xml.XPath;
 using sellaRex.FacturX.Core.FunctionalValidator;
-using sellaRex.FacturX.Core.FunctionalValidator.Types;
 using sellaRex.FacturX.Core.Validator;
 using Xunit;
-using Assert = Xunit.Assert;
 using static sellaRex.FacturX.Core.Tests.TestData;
 
 namespace sellaRex.FacturX.Core.Tests;
@@ -93,7 +91,7 @@ public class FunctionalValidatorTests
     {
         var invoice = new XPathDocument(new StringReader("<Lines><Quantity>1</Quantity><Quantity>2</Quantity></Lines>")).CreateNavigator();
         FacturXValidationResult Evaluate(string test) => CommonValidationHelpers.EvaluateRuleForNode(invoice,
-            "EN16931", new FunctionalValidator.Types.Assert { Test = test, Id = "BR-Q" }, new Rule { Context = "/Lines" }, new Dictionary<XmlQualifiedName, string>(),
+            "EN16931", new FunctionalValidator.Types.Assert { Test = test, Id = "BR-Q" }, new FunctionalValidator.Types.Rule { Context = "/Lines" }, new Dictionary<XmlQualifiedName, string>(),
             new XmlNamespaceManager(invoice.NameTable), FacturXValidationErrors.Name.FunctionalComplianceFailed, false);
 
         Assert.True(Evaluate("for $q in /Lines/Quantity return $q < 3").IsValid);
