@@ -2,37 +2,8 @@ using System;
 using System.Globalization;
 using System.Linq;
 
-using CrossIndustryInvoiceType = sellaRex.FacturX.Core.D22B.CrossIndustryInvoiceType;
-using d22cct = sellaRex.FacturX.Core.D22B.CodeType;
-using d22culct = sellaRex.FacturX.Core.D22B.CurrencyCodeType;
-using d22dctct = sellaRex.FacturX.Core.D22B.DocumentCodeType;
-using d22dctpct = sellaRex.FacturX.Core.D22B.DocumentContextParameterType;
-using d22ctadtt = sellaRex.FacturX.Core.D22B.DateTimeTypeDateTimeString;
-using d22ctdtt = sellaRex.FacturX.Core.D22B.DateTimeType;
-using d22ctit = sellaRex.FacturX.Core.D22B.IDType;
-using d22ctlot = sellaRex.FacturX.Core.D22B.LegalOrganizationType;
-using d22ctnt = sellaRex.FacturX.Core.D22B.NoteType;
-using d22ctptt = sellaRex.FacturX.Core.D22B.PercentType;
-using d22ctqt = sellaRex.FacturX.Core.D22B.QuantityType;
-using d22cttcct = sellaRex.FacturX.Core.D22B.TaxCategoryCodeType;
-using d22cttt = sellaRex.FacturX.Core.D22B.TaxTypeCodeType;
-using d22ctt = sellaRex.FacturX.Core.D22B.TextType;
-using d22ctta = sellaRex.FacturX.Core.D22B.TradeAddressType;
-using d22ctvt = sellaRex.FacturX.Core.D22B.TradeTaxType;
-using d22edt = sellaRex.FacturX.Core.D22B.ExchangedDocumentType;
-using d22edct = sellaRex.FacturX.Core.D22B.ExchangedDocumentContextType;
-using d22ctct = sellaRex.FacturX.Core.D22B.CountryIDType;
-using d22cuat = sellaRex.FacturX.Core.D22B.AmountType;
-using d22edlit = sellaRex.FacturX.Core.D22B.DocumentLineDocumentType;
-using d22lotts = sellaRex.FacturX.Core.D22B.LineTradeSettlementType;
-using d22postt = sellaRex.FacturX.Core.D22B.TradeSettlementHeaderMonetarySummationType;
-using d22sctlit = sellaRex.FacturX.Core.D22B.SupplyChainTradeLineItemType;
-using d22sttt = sellaRex.FacturX.Core.D22B.SupplyChainTradeTransactionType;
-using d22tlontsmst = sellaRex.FacturX.Core.D22B.TradeSettlementLineMonetarySummationType;
-using d22tpt = sellaRex.FacturX.Core.D22B.TradePartyType;
-using d22tptt = sellaRex.FacturX.Core.D22B.TradePriceType;
-using d22tpt1 = sellaRex.FacturX.Core.D22B.TradePaymentTermsType;
-using d22tr = sellaRex.FacturX.Core.D22B.TaxRegistrationType;
+using sellaRex.FacturX.Core.D22B;
+using sellaRex.FacturX.Core.Validator;
 
 namespace sellaRex.FacturX.Core
 {
@@ -46,21 +17,21 @@ namespace sellaRex.FacturX.Core
                 throw new ArgumentNullException(nameof(data));
 
             if (model.ExchangedDocument == null)
-                model.ExchangedDocument = new d22edt();
+                model.ExchangedDocument = new ExchangedDocumentType();
 
-            model.ExchangedDocument.ID = new d22ctit()
+            model.ExchangedDocument.ID = new IDType()
             {
                 Value = data.InvoiceNumber
             };
-            model.ExchangedDocument.IssueDateTime = new d22ctdtt()
+            model.ExchangedDocument.IssueDateTime = new DateTimeType()
             {
-                Item = new d22ctadtt
+                Item = new DateTimeTypeDateTimeString
                 {
                     Value = data.IssueDate.ToString("yyyyMMdd", CultureInfo.InvariantCulture),
-                    format = "102"
+                    format = FacturXConstants.DateSchemeId
                 }
             };
-            model.ExchangedDocument.TypeCode = new d22dctct()
+            model.ExchangedDocument.TypeCode = new DocumentCodeType()
             {
                 Value = ((int)data.TypeCode).ToString(CultureInfo.InvariantCulture),
                 listAgencyID = null
@@ -68,10 +39,10 @@ namespace sellaRex.FacturX.Core
             if (model.ExchangedDocument.IncludedNote == null)
             {
                 model.ExchangedDocument.IncludedNote = [
-                    new d22ctnt()
+                    new NoteType()
                 {
-                    SubjectCode = [new d22cct(){ Value = data.ProcessingInstruction.Code }],
-                    Content = [new d22ctt(){ Value = data.ProcessingInstruction.Value }]
+                    SubjectCode = [new CodeType(){ Value = data.ProcessingInstruction.Code }],
+                    Content = [new TextType(){ Value = data.ProcessingInstruction.Value }]
                 }
                 ];
             }
@@ -87,13 +58,13 @@ namespace sellaRex.FacturX.Core
 
             // Exchanged document context
             if (model.ExchangedDocumentContext == null)
-                model.ExchangedDocumentContext = new d22edct();
+                model.ExchangedDocumentContext = new ExchangedDocumentContextType();
             if (model.ExchangedDocumentContext.GuidelineSpecifiedDocumentContextParameter == null)
                 model.ExchangedDocumentContext.GuidelineSpecifiedDocumentContextParameter = [];
             model.ExchangedDocumentContext.GuidelineSpecifiedDocumentContextParameter = model.ExchangedDocumentContext.GuidelineSpecifiedDocumentContextParameter.Concat([
-                new d22dctpct()
+                new DocumentContextParameterType()
                 {
-                    ID = new d22ctit()
+                    ID = new IDType()
                     {
                         Value = FacturXHelpers.Identifiers[data.Format]
                     }
@@ -102,11 +73,11 @@ namespace sellaRex.FacturX.Core
 
             // Supply chain trade transaction
             if (model.SupplyChainTradeTransaction == null)
-                model.SupplyChainTradeTransaction = new d22sttt();
+                model.SupplyChainTradeTransaction = new SupplyChainTradeTransactionType();
 
             // Trade delivery
             if (model.SupplyChainTradeTransaction.ApplicableHeaderTradeDelivery == null)
-                model.SupplyChainTradeTransaction.ApplicableHeaderTradeDelivery = new sellaRex.FacturX.Core.D22B.HeaderTradeDeliveryType();
+                model.SupplyChainTradeTransaction.ApplicableHeaderTradeDelivery = new HeaderTradeDeliveryType();
             return model;
         }
 
@@ -119,14 +90,14 @@ namespace sellaRex.FacturX.Core
 
             // Supply chain trade transaction
             if (model.SupplyChainTradeTransaction == null)
-                model.SupplyChainTradeTransaction = new d22sttt();
+                model.SupplyChainTradeTransaction = new SupplyChainTradeTransactionType();
 
             // Trade settlement
             if (model.SupplyChainTradeTransaction.ApplicableHeaderTradeSettlement == null)
-                model.SupplyChainTradeTransaction.ApplicableHeaderTradeSettlement = new sellaRex.FacturX.Core.D22B.HeaderTradeSettlementType();
+                model.SupplyChainTradeTransaction.ApplicableHeaderTradeSettlement = new HeaderTradeSettlementType();
 
             // Invoice Currency
-            model.SupplyChainTradeTransaction.ApplicableHeaderTradeSettlement.InvoiceCurrencyCode = new d22culct()
+            model.SupplyChainTradeTransaction.ApplicableHeaderTradeSettlement.InvoiceCurrencyCode = new CurrencyCodeType()
             {
                 Value = data.InvoiceCurrencyCode,
                 listAgencyID = null
@@ -143,25 +114,25 @@ namespace sellaRex.FacturX.Core
 
             // Supply chain trade transaction
             if (model.SupplyChainTradeTransaction == null)
-                model.SupplyChainTradeTransaction = new d22sttt();
+                model.SupplyChainTradeTransaction = new SupplyChainTradeTransactionType();
 
             // Seller
             if (model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement == null)
-                model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement = new sellaRex.FacturX.Core.D22B.HeaderTradeAgreementType();
+                model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement = new HeaderTradeAgreementType();
             if (model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement.SellerTradeParty == null)
-                model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement.SellerTradeParty = new sellaRex.FacturX.Core.D22B.TradePartyType();
+                model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement.SellerTradeParty = new TradePartyType();
             if (model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement.SellerTradeParty.PostalTradeAddress == null)
-                model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement.SellerTradeParty.PostalTradeAddress = new sellaRex.FacturX.Core.D22B.TradeAddressType();
+                model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement.SellerTradeParty.PostalTradeAddress = new TradeAddressType();
             if (model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement.SellerTradeParty.GlobalID == null)
                 model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement.SellerTradeParty.GlobalID = [];
             model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement.SellerTradeParty.GlobalID = model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement.SellerTradeParty.GlobalID.Concat([
-                IdType(data.Siret, "0009")
+                IdType(data.Siret, FacturXConstants.SiretSchemeId)
             ]).ToArray();
-            model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement.SellerTradeParty.Name = new d22ctt()
+            model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement.SellerTradeParty.Name = new TextType()
             {
                 Value = data.CompanyName
             };
-            model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement.SellerTradeParty.PostalTradeAddress.CountryID = new d22ctct()
+            model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement.SellerTradeParty.PostalTradeAddress.CountryID = new CountryIDType()
             {
                 Value = data.Address.CountryCode,
                 schemeAgencyID = null
@@ -169,9 +140,9 @@ namespace sellaRex.FacturX.Core
             if (model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement.SellerTradeParty.SpecifiedTaxRegistration == null)
                 model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement.SellerTradeParty.SpecifiedTaxRegistration = [];
             model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement.SellerTradeParty.SpecifiedTaxRegistration = model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement.SellerTradeParty.SpecifiedTaxRegistration.Concat([
-                new d22tr()
+                new TaxRegistrationType()
                 {
-                    ID = IdType(data.TaxIdentifier, "VA")
+                    ID = IdType(data.TaxIdentifier, FacturXConstants.VatSchemeId)
                 },
             ]).ToArray();
             return model;
@@ -186,23 +157,23 @@ namespace sellaRex.FacturX.Core
 
             // Supply chain trade transaction
             if (model.SupplyChainTradeTransaction == null)
-                model.SupplyChainTradeTransaction = new d22sttt();
+                model.SupplyChainTradeTransaction = new SupplyChainTradeTransactionType();
 
             // Buyer
             if (model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement == null)
-                model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement = new sellaRex.FacturX.Core.D22B.HeaderTradeAgreementType();
+                model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement = new HeaderTradeAgreementType();
             if (model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement.BuyerTradeParty == null)
-                model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement.BuyerTradeParty = new sellaRex.FacturX.Core.D22B.TradePartyType();
+                model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement.BuyerTradeParty = new TradePartyType();
             if (model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement.BuyerTradeParty.PostalTradeAddress == null)
-                model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement.BuyerTradeParty.PostalTradeAddress = new sellaRex.FacturX.Core.D22B.TradeAddressType();
+                model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement.BuyerTradeParty.PostalTradeAddress = new TradeAddressType();
             if(model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement.BuyerTradeParty.SpecifiedLegalOrganization == null)
-                model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement.BuyerTradeParty.SpecifiedLegalOrganization = new sellaRex.FacturX.Core.D22B.LegalOrganizationType();
-            model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement.BuyerTradeParty.SpecifiedLegalOrganization.ID = IdType(data.Siren, "0002");
-            model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement.BuyerTradeParty.Name = new d22ctt()
+                model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement.BuyerTradeParty.SpecifiedLegalOrganization = new LegalOrganizationType();
+            model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement.BuyerTradeParty.SpecifiedLegalOrganization.ID = IdType(data.Siren, FacturXConstants.SirenSchemeId);
+            model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement.BuyerTradeParty.Name = new TextType()
             {
                 Value = data.CompanyName
             };
-            model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement.BuyerTradeParty.PostalTradeAddress.CountryID = new d22ctct()
+            model.SupplyChainTradeTransaction.ApplicableHeaderTradeAgreement.BuyerTradeParty.PostalTradeAddress.CountryID = new CountryIDType()
             {
                 Value = data.Address.CountryCode
             };
@@ -218,23 +189,23 @@ namespace sellaRex.FacturX.Core
 
             // Supply chain trade transaction
             if (model.SupplyChainTradeTransaction == null)
-                model.SupplyChainTradeTransaction = new d22sttt();
+                model.SupplyChainTradeTransaction = new SupplyChainTradeTransactionType();
 
             if (model.SupplyChainTradeTransaction.IncludedSupplyChainTradeLineItem == null)
                 model.SupplyChainTradeTransaction.IncludedSupplyChainTradeLineItem = [];
 
-            var item = new d22sctlit()
+            var item = new SupplyChainTradeLineItemType()
             {
                 // Line Metadata
-                AssociatedDocumentLineDocument = new d22edlit()
+                AssociatedDocumentLineDocument = new DocumentLineDocumentType()
                 {
                     LineID = IdType(data.Id)
                 },
 
                 // Delivery metadata
-                SpecifiedLineTradeDelivery = new sellaRex.FacturX.Core.D22B.LineTradeDeliveryType()
+                SpecifiedLineTradeDelivery = new LineTradeDeliveryType()
                 {
-                    BilledQuantity = new d22ctqt()
+                    BilledQuantity = new QuantityType()
                     {
                         unitCode = data.UnitCode,
                         Value = data.BilledQuantity
@@ -242,28 +213,28 @@ namespace sellaRex.FacturX.Core
                 },
 
                 // Settlement,
-                SpecifiedLineTradeSettlement = new d22lotts()
+                SpecifiedLineTradeSettlement = new LineTradeSettlementType()
                 {
                     ApplicableTradeTax = [
-                        new d22ctvt()
+                        new TradeTaxType()
                         {
-                            CategoryCode = new sellaRex.FacturX.Core.D22B.TaxCategoryCodeType()
+                            CategoryCode = new TaxCategoryCodeType()
                             {
                                 Value = data.Vat.VatTypeCode,
                                 listAgencyID = null
                             },
-                            TypeCode = new sellaRex.FacturX.Core.D22B.TaxTypeCodeType()
+                            TypeCode = new TaxTypeCodeType()
                             {
                                 Value = "VAT",
                                 listAgencyID = null
                             },
-                            RateApplicablePercent = new sellaRex.FacturX.Core.D22B.PercentType()
+                            RateApplicablePercent = new PercentType()
                             {
                                 Value = data.Vat.RateApplicablePercent
                             }
                         }
                     ],
-                    SpecifiedTradeSettlementLineMonetarySummation = new d22tlontsmst()
+                    SpecifiedTradeSettlementLineMonetarySummation = new TradeSettlementLineMonetarySummationType()
                     {
                         LineTotalAmount = [
                             AmountType(data.NetAmount)
@@ -272,9 +243,9 @@ namespace sellaRex.FacturX.Core
                 },
 
                 // Agreement,
-                SpecifiedLineTradeAgreement = new sellaRex.FacturX.Core.D22B.LineTradeAgreementType()
+                SpecifiedLineTradeAgreement = new LineTradeAgreementType()
                 {
-                    NetPriceProductTradePrice = new d22tptt()
+                    NetPriceProductTradePrice = new TradePriceType()
                     {
                         ChargeAmount = [
                             AmountType(data.PriceDetails.ItemNetPrice)
@@ -282,10 +253,10 @@ namespace sellaRex.FacturX.Core
                     }
                 },
 
-                SpecifiedTradeProduct = new sellaRex.FacturX.Core.D22B.TradeProductType()
+                SpecifiedTradeProduct = new TradeProductType()
                 {
                     Name = [
-                        new d22ctt()
+                        new TextType()
                         {
                             Value = data.Article.Name
                         }
@@ -309,15 +280,15 @@ namespace sellaRex.FacturX.Core
 
             // Supply chain trade transaction
             if (model.SupplyChainTradeTransaction == null)
-                model.SupplyChainTradeTransaction = new d22sttt();
+                model.SupplyChainTradeTransaction = new SupplyChainTradeTransactionType();
 
             // Trade settlement
             if (model.SupplyChainTradeTransaction.ApplicableHeaderTradeSettlement == null)
-                model.SupplyChainTradeTransaction.ApplicableHeaderTradeSettlement = new sellaRex.FacturX.Core.D22B.HeaderTradeSettlementType();
+                model.SupplyChainTradeTransaction.ApplicableHeaderTradeSettlement = new HeaderTradeSettlementType();
 
             // Monetary summation
             if (model.SupplyChainTradeTransaction.ApplicableHeaderTradeSettlement.SpecifiedTradeSettlementHeaderMonetarySummation == null)
-                model.SupplyChainTradeTransaction.ApplicableHeaderTradeSettlement.SpecifiedTradeSettlementHeaderMonetarySummation = new d22postt();
+                model.SupplyChainTradeTransaction.ApplicableHeaderTradeSettlement.SpecifiedTradeSettlementHeaderMonetarySummation = new TradeSettlementHeaderMonetarySummationType();
 
             // Grand Total Amount
             if (model.SupplyChainTradeTransaction.ApplicableHeaderTradeSettlement.SpecifiedTradeSettlementHeaderMonetarySummation.GrandTotalAmount == null)
@@ -363,23 +334,23 @@ namespace sellaRex.FacturX.Core
 
             // Supply chain trade transaction
             if (model.SupplyChainTradeTransaction == null)
-                model.SupplyChainTradeTransaction = new d22sttt();
+                model.SupplyChainTradeTransaction = new SupplyChainTradeTransactionType();
 
             // Trade settlement
             if (model.SupplyChainTradeTransaction.ApplicableHeaderTradeSettlement == null)
-                model.SupplyChainTradeTransaction.ApplicableHeaderTradeSettlement = new sellaRex.FacturX.Core.D22B.HeaderTradeSettlementType();
+                model.SupplyChainTradeTransaction.ApplicableHeaderTradeSettlement = new HeaderTradeSettlementType();
 
             if (model.SupplyChainTradeTransaction.ApplicableHeaderTradeSettlement.SpecifiedTradePaymentTerms == null)
                 model.SupplyChainTradeTransaction.ApplicableHeaderTradeSettlement.SpecifiedTradePaymentTerms = [];
             model.SupplyChainTradeTransaction.ApplicableHeaderTradeSettlement.SpecifiedTradePaymentTerms = model.SupplyChainTradeTransaction.ApplicableHeaderTradeSettlement.SpecifiedTradePaymentTerms.Concat([
-                new d22tpt1()
+                new TradePaymentTermsType()
                 {
-                    DueDateDateTime = new d22ctdtt()
+                    DueDateDateTime = new DateTimeType()
                     {
-                        Item = new d22ctadtt
+                        Item = new DateTimeTypeDateTimeString
                         {
                             Value = dueDate.ToString("yyyyMMdd", CultureInfo.InvariantCulture),
-                            format = "102"
+                            format = FacturXConstants.DateSchemeId
                         }
                     }
                 }
@@ -396,11 +367,11 @@ namespace sellaRex.FacturX.Core
 
             // Supply chain trade transaction
             if (model.SupplyChainTradeTransaction == null)
-                model.SupplyChainTradeTransaction = new d22sttt();
+                model.SupplyChainTradeTransaction = new SupplyChainTradeTransactionType();
 
             // Trade settlement
             if (model.SupplyChainTradeTransaction.ApplicableHeaderTradeSettlement == null)
-                model.SupplyChainTradeTransaction.ApplicableHeaderTradeSettlement = new sellaRex.FacturX.Core.D22B.HeaderTradeSettlementType();
+                model.SupplyChainTradeTransaction.ApplicableHeaderTradeSettlement = new HeaderTradeSettlementType();
 
             // Payment terms
             if (model.SupplyChainTradeTransaction.ApplicableHeaderTradeSettlement.SpecifiedTradePaymentTerms == null)
@@ -408,10 +379,10 @@ namespace sellaRex.FacturX.Core
 
             model.SupplyChainTradeTransaction.ApplicableHeaderTradeSettlement.SpecifiedTradePaymentTerms = model.SupplyChainTradeTransaction.ApplicableHeaderTradeSettlement.SpecifiedTradePaymentTerms.Concat(
             [
-                new d22tpt1()
+                new TradePaymentTermsType()
                 {
                     Description = [
-                        new d22ctt()
+                        new TextType()
                         {
                             Value = paymentTerms
                         }
@@ -431,23 +402,23 @@ namespace sellaRex.FacturX.Core
 
             // Supply chain trade transaction
             if (model.SupplyChainTradeTransaction == null)
-                model.SupplyChainTradeTransaction = new d22sttt();
+                model.SupplyChainTradeTransaction = new SupplyChainTradeTransactionType();
 
             // Trade settlement
             if (model.SupplyChainTradeTransaction.ApplicableHeaderTradeSettlement == null)
-                model.SupplyChainTradeTransaction.ApplicableHeaderTradeSettlement = new sellaRex.FacturX.Core.D22B.HeaderTradeSettlementType();
+                model.SupplyChainTradeTransaction.ApplicableHeaderTradeSettlement = new HeaderTradeSettlementType();
 
             // Vat breakdowns
             if (model.SupplyChainTradeTransaction.ApplicableHeaderTradeSettlement.ApplicableTradeTax == null)
                 model.SupplyChainTradeTransaction.ApplicableHeaderTradeSettlement.ApplicableTradeTax = [];
             model.SupplyChainTradeTransaction.ApplicableHeaderTradeSettlement.ApplicableTradeTax = model.SupplyChainTradeTransaction.ApplicableHeaderTradeSettlement.ApplicableTradeTax.Concat(
             [
-                new d22ctvt()
+                new TradeTaxType()
                 {
                     CalculatedAmount = [
                         AmountType(data.VatCategoryTaxAmount)
                     ],
-                    CategoryCode = new sellaRex.FacturX.Core.D22B.TaxCategoryCodeType()
+                    CategoryCode = new TaxCategoryCodeType()
                     {
                         Value = data.VatCategoryCode,
                         listAgencyID = null
@@ -455,11 +426,11 @@ namespace sellaRex.FacturX.Core
                     BasisAmount = [
                         AmountType(data.VatCategoryTaxableAmount)
                     ],
-                    RateApplicablePercent = new sellaRex.FacturX.Core.D22B.PercentType()
+                    RateApplicablePercent = new PercentType()
                     {
                         Value = data.ApplicableTaxRate
                     },
-                    TypeCode = new sellaRex.FacturX.Core.D22B.TaxTypeCodeType()
+                    TypeCode = new TaxTypeCodeType()
                     {
                         Value = "VAT",
                         listAgencyID = null
@@ -469,18 +440,18 @@ namespace sellaRex.FacturX.Core
             return model;
         }
 
-        static d22ctit IdType(string value, string schemeID = null)
+        static IDType IdType(string value, string schemeID = null)
         {
-            return new d22ctit()
+            return new IDType()
             {
                 schemeID = schemeID,
                 Value = value
             };
         }
 
-        static d22cuat AmountType(decimal value, string currencyID=null)
+        static AmountType AmountType(decimal value, string currencyID=null)
         {
-            return new d22cuat()
+            return new AmountType()
             {
                 currencyID = currencyID,
                 Value = value

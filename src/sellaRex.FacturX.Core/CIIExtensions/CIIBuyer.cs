@@ -4,6 +4,7 @@ namespace sellaRex.FacturX.Core.CIIExtensions
     using System.Linq;
 
     using sellaRex.FacturX.Core.D22B;
+    using sellaRex.FacturX.Core.Validator;
 
     /// <summary>
     /// Class CIIBuyer.
@@ -17,7 +18,7 @@ namespace sellaRex.FacturX.Core.CIIExtensions
         /// <summary>
         /// The allowed identifier scheme i ds
         /// </summary>
-        private static readonly string[] AllowedIdentifierSchemeIDs = new string[] { "0223", "0227", "0228", "0229", "0226" };
+        private static readonly string[] AllowedIdentifierSchemeIDs = new string[] { FacturXConstants.UEHorsFranceSchemeId, FacturXConstants.HorsUESchemeId, FacturXConstants.RIDET, FacturXConstants.TAHITI, FacturXConstants.Particulier };
 
         /// <summary>
         /// Gets or sets the siret.
@@ -51,7 +52,7 @@ namespace sellaRex.FacturX.Core.CIIExtensions
             Identifier = ExtractIdentifier(node);
             InvoicingAddress = Array.Find(
                 node.URIUniversalCommunication ?? Array.Empty<UniversalCommunicationType>(),
-                s => s.URIID.schemeID == "0225")?.URIID?.Value;
+                s => s.URIID.schemeID == FacturXConstants.AddressingLineSchemeId)?.URIID?.Value;
         }
 
         /// <summary>
@@ -61,7 +62,7 @@ namespace sellaRex.FacturX.Core.CIIExtensions
         /// <returns>System.String.</returns>
         private static string ExtractIdentifier(TradePartyType node)
         {
-            if (node.SpecifiedLegalOrganization?.ID?.schemeID == "0002")
+            if (node.SpecifiedLegalOrganization?.ID?.schemeID == FacturXConstants.SirenSchemeId)
             {
                 return node.SpecifiedLegalOrganization.ID.Value;
             }
@@ -84,7 +85,7 @@ namespace sellaRex.FacturX.Core.CIIExtensions
         /// <returns>System.String.</returns>
         private static string? ExtractRoutingCode(TradePartyType node)
         {
-            return Array.Find(node.GlobalID ?? Array.Empty<IDType>(), s => s.schemeID == "0224")
+            return Array.Find(node.GlobalID ?? Array.Empty<IDType>(), s => s.schemeID == FacturXConstants.RoutingCodeSchemeId)
                 ?.Value;
         }
 
@@ -95,7 +96,7 @@ namespace sellaRex.FacturX.Core.CIIExtensions
         /// <returns>System.String.</returns>
         private static string? ExtractSiret(TradePartyType node)
         {
-            return Array.Find(node.GlobalID ?? Array.Empty<IDType>(), id => id.schemeID == "0009")
+            return Array.Find(node.GlobalID ?? Array.Empty<IDType>(), id => id.schemeID == FacturXConstants.SiretSchemeId)
                 ?.Value;
         }
     }

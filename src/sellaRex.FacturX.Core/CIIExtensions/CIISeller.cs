@@ -4,6 +4,7 @@ namespace sellaRex.FacturX.Core.CIIExtensions
     using System.Linq;
 
     using sellaRex.FacturX.Core.D22B;
+    using sellaRex.FacturX.Core.Validator;
 
     /// <summary>
     /// Class CIISeller.
@@ -17,7 +18,7 @@ namespace sellaRex.FacturX.Core.CIIExtensions
         /// <summary>
         /// The allowed identifier scheme i ds
         /// </summary>
-        private static readonly string[] AllowedIdentifierSchemeIDs = { "0223", "0227", "0228", "0229", "0226" };
+        private static readonly string[] AllowedIdentifierSchemeIDs = { FacturXConstants.UEHorsFranceSchemeId, FacturXConstants.HorsUESchemeId, FacturXConstants.RIDET, FacturXConstants.TAHITI, FacturXConstants.Particulier };
 
         /// <summary>
         /// Gets or sets the siret.
@@ -44,24 +45,24 @@ namespace sellaRex.FacturX.Core.CIIExtensions
         internal CIISeller(TradePartyType node)
             : base(node)
         {
-            var identifier = Array.Find(node.GlobalID ?? Array.Empty<IDType>(), id => id.schemeID == "0009")?.Value;
+            var identifier = Array.Find(node.GlobalID ?? Array.Empty<IDType>(), id => id.schemeID == FacturXConstants.SiretSchemeId)?.Value;
             if (identifier == null)
             {
-                identifier = Array.Find(node.ID ?? Array.Empty<IDType>(), id => id.schemeID == "0009")?.Value;
+                identifier = Array.Find(node.ID ?? Array.Empty<IDType>(), id => id.schemeID == FacturXConstants.SiretSchemeId)?.Value;
             }
 
             Siret = identifier;
             Identifier = ExtractIdentifier(node);
-            RoutingCode = Array.Find(node.GlobalID ?? Array.Empty<IDType>(), s => s.schemeID == "0224")
+            RoutingCode = Array.Find(node.GlobalID ?? Array.Empty<IDType>(), s => s.schemeID == FacturXConstants.RoutingCodeSchemeId)
                 ?.Value;
             ElectronicAddress = Array.Find(
                 node.URIUniversalCommunication ?? Array.Empty<UniversalCommunicationType>(),
-                s => s.URIID.schemeID == "0225")?.URIID?.Value;
+                s => s.URIID.schemeID == FacturXConstants.AddressingLineSchemeId)?.URIID?.Value;
         }
 
         private string ExtractIdentifier(TradePartyType node)
         {
-            if (node.SpecifiedLegalOrganization?.ID?.schemeID == "0002")
+            if (node.SpecifiedLegalOrganization?.ID?.schemeID == FacturXConstants.SirenSchemeId)
             {
                 return node.SpecifiedLegalOrganization.ID.Value;
             }
