@@ -410,8 +410,8 @@ internal static class CommonValidationHelpers
             {
                 ruleContext = "//" + ruleContext;
                 // Handle namespace prefixes in axis names (e.g., "process-chain c10:SpecifiedLineTradeAgreement")
-                var namespacesFound = @"\s+\b(\w+?)\b:";
-                ruleContext = Regex.Replace(ruleContext, namespacesFound, " //$1:");
+                var prefixedStepPattern = @"\s+\b(\w+?)\b:";
+                ruleContext = Regex.Replace(ruleContext, prefixedStepPattern, " //$1:");
             }
             var cleanedRuleContext = !string.IsNullOrWhiteSpace(ruleContext)
                 ? CleanXPathExpression(ruleContext)
@@ -432,27 +432,27 @@ internal static class CommonValidationHelpers
             foreach (var nodeToCheck in nodesToCheck)
             {
                 // Evaluate each assertion for the node
-                foreach (var rulee in rule.Assertions)
+                foreach (var assertion in rule.Assertions)
                 {
-                    if (rulee == null || rulee.Test == null)
+                    if (assertion == null || assertion.Test == null)
                     {
                         continue;
                     }
 
-                    var ruleResult = EvaluateRuleForNode(nodeToCheck, conformanceLevel, rulee, rule, patternVariableExpressions, schematronContext, facturXValidationErrorsName, includeErrorDetails, language);
+                    var ruleResult = EvaluateRuleForNode(nodeToCheck, conformanceLevel, assertion, rule, patternVariableExpressions, schematronContext, facturXValidationErrorsName, includeErrorDetails, language);
                     result = FacturXValidationResult.Merge(result, ruleResult);
                 }
 
                 if (treatReportsAsErrors)
                 {
-                    foreach (var rulee in rule.Reports)
+                    foreach (var report in rule.Reports)
                     {
-                        if (rulee == null || rulee.Test == null)
+                        if (report == null || report.Test == null)
                         {
                             continue;
                         }
 
-                        var ruleResult = EvaluateRuleForNode(nodeToCheck, conformanceLevel, rulee, rule, patternVariableExpressions, schematronContext, facturXValidationErrorsName, includeErrorDetails, language);
+                        var ruleResult = EvaluateRuleForNode(nodeToCheck, conformanceLevel, report, rule, patternVariableExpressions, schematronContext, facturXValidationErrorsName, includeErrorDetails, language);
                         result = FacturXValidationResult.Merge(result, ruleResult);
                     }
                 }
@@ -619,8 +619,6 @@ internal static class CommonValidationHelpers
                 return FacturXValidationResult.Valid();
             }
 
-            var cloned = nav;
-
             // IMPORTANT: Rule-level variables can reference pattern-level variables.
             // They are evaluated iteratively so that dependencies can be resolved.
             var variableExpressions = new Dictionary<XmlQualifiedName, string>(patternVariableExpressions);
@@ -647,17 +645,16 @@ internal static class CommonValidationHelpers
             
             // Evaluate all variables (handles dependencies)
             // This allows rule-level variables to reference pattern-level variables
-            evaluatedVariables = EvaluateVariablesInOrder(variableExpressions, cloned, schematronContext);
+            evaluatedVariables = EvaluateVariablesInOrder(variableExpressions, nav, schematronContext);
 
             // Clean the test expression before compiling
             var cleanedTest = CleanXPathExpression(validationRule.Test);
 
             // Compiled XPath expressions are cached per test and namespace context
-            var cacheKey = cleanedTest;
             var namespaceContextKey = GetNamespaceContextKey(schematronContext);
-            var cacheKeyWithNamespaces = cacheKey + "|" + namespaceContextKey;
+            var cacheKeyWithNamespaces = cleanedTest + "|" + namespaceContextKey;
 
-            if (!TryEvaluateWithCachedExpression(cacheKeyWithNamespaces, cleanedTest, schematronContext, cloned, evaluatedVariables, out var returnType, out var result, out _))
+            if (!TryEvaluateWithCachedExpression(cacheKeyWithNamespaces, cleanedTest, schematronContext, nav, evaluatedVariables, out var returnType, out var result, out _))
             {
                 // Only return error if it's NOT a report
                 if (validationRule is Report)
@@ -688,11 +685,11 @@ internal static class CommonValidationHelpers
                     return HandleValidationFailure(conformanceLevel, validationRule, rule, nav, includeErrorDetails, facturXValidationErrorsName, language: language, schematronContext: schematronContext, evaluatedVariables: evaluatedVariables);
                 }
 
-                var allNodes = xPath2Result
+                var holdsNodes = xPath2Result
                     .OfType<XPathNavigator>()
                     .Any();
 
-                if (allNodes == false)
+                if (holdsNodes == false)
                 {
                     // iterate on path2result
                     if (xPath2Result.Any(item => !bool.TryParse(item.Value, out var res) || res == false))
@@ -1154,7 +1151,7 @@ internal static class CommonValidationHelpers
         }
 
         var schematronDoc = new XmlDocument();
-        var readerInvoice = new StringReader(File.ReadAllText(schematronPath));
+        var schematronReader = new StringReader(File.ReadAllText(schematronPath));
 
         // No external resource resolution; DTD processing stays prohibited by default.
         var settings = new XmlReaderSettings
@@ -1162,7 +1159,7 @@ internal static class CommonValidationHelpers
             XmlResolver = null
         };
 
-        using (var reader = XmlReader.Create(readerInvoice, settings))
+        using (var reader = XmlReader.Create(schematronReader, settings))
         {
             schematronDoc.Load(reader);
         }
@@ -1175,18 +1172,6 @@ internal static class CommonValidationHelpers
         var validationSchema = LoadAndPrepareValidationSchema(schematronFormat);
         if (validationSchema != null)
         {
-            var nsManager = new XmlNamespaceManager(new NameTable());
-            if (validationSchema.Namespaces != null)
-            {
-                foreach (var ns in validationSchema.Namespaces)
-                {
-                    if (ns.Prefix != null && ns.Uri != null)
-                    {
-                        nsManager.AddNamespace(ns.Prefix, ns.Uri);
-                    }
-                }
-            }
-            
             var title = validationSchema.Title;
             if (title != null)
             {
@@ -1256,25 +1241,25 @@ internal static class CommonValidationHelpers
     /// <param name="param">A key/value pair where the key is the parameter name (without leading '$') and the value is the replacement text; replacements occur in rule/@context and assert/@test.</param>
     internal static void ReplaceParamInNodes(XmlDocument xmlDocument, KeyValuePair<string, string> param)
     {
-        var ndList = xmlDocument.SelectNodes("//*");
-        if (ndList != null)
+        var nodes = xmlDocument.SelectNodes("//*");
+        if (nodes != null)
         {
-            foreach (XmlNode ndChild in ndList)
+            foreach (XmlNode node in nodes)
             {
-                if (ndChild.Name == "assert")
+                if (node.Name == "assert")
                 {
-                    var ndChildAttr = ndChild.Attributes?["test"];
-                    if (ndChildAttr != null)
+                    var attribute = node.Attributes?["test"];
+                    if (attribute != null)
                     {
-                        ndChildAttr.Value = ndChildAttr.Value.Replace("$" + param.Key, param.Value);
+                        attribute.Value = attribute.Value.Replace("$" + param.Key, param.Value);
                     }
                 }
-                else if (ndChild.Name == "rule")
+                else if (node.Name == "rule")
                 {
-                    var ndChildAttr = ndChild.Attributes?["context"];
-                    if (ndChildAttr != null)
+                    var attribute = node.Attributes?["context"];
+                    if (attribute != null)
                     {
-                        ndChildAttr.Value = ndChildAttr.Value.Replace("$" + param.Key, param.Value);
+                        attribute.Value = attribute.Value.Replace("$" + param.Key, param.Value);
                     }
                 }
             }
