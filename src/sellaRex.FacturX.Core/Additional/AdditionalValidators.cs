@@ -26,7 +26,7 @@ namespace sellaRex.FacturX.Core.Validator
 
                 try
                 {
-                    var (sellerAddressingLine, sellerValidation) = await ExtractAddrline(context.Model.GetSeller(), context.Language, true, processingInstruction, cancellationToken);
+                    var (sellerAddressingLine, sellerValidation) = await ExtractAddressingline(context.Model.GetSeller(), context.Language, true, processingInstruction, cancellationToken);
                     if (!sellerValidation.IsValid)
                     {
                         return sellerValidation;
@@ -39,7 +39,7 @@ namespace sellaRex.FacturX.Core.Validator
                         switch (sellerResult)
                         {
                             case FacturXSellerValidationResult.InvalidAddressingline:
-                                return SellerValidationUnkownAddressingLineError(context, sellerAddressingLine);
+                                return SellerValidationUnknownAddressingLineError(context, sellerAddressingLine);
 
                             case FacturXSellerValidationResult.MissingRegimeDeclaration:
                                 return SellerValidationMissingRegimeError(context);
@@ -51,10 +51,10 @@ namespace sellaRex.FacturX.Core.Validator
                 }
                 catch (ArgumentException)
                 {
-                    return SirenIsManadatoryError(true, context.Language);
+                    return SirenIsMandatoryError(true, context.Language);
                 }
 
-                var (buyerAddressingLine, buyerValidation) = await ExtractAddrline(context.Model.GetBuyer(), context.Language, false, processingInstruction, cancellationToken);
+                var (buyerAddressingLine, buyerValidation) = await ExtractAddressingline(context.Model.GetBuyer(), context.Language, false, processingInstruction, cancellationToken);
                 if (!buyerValidation.IsValid)
                 {
                     return buyerValidation;
@@ -92,9 +92,9 @@ namespace sellaRex.FacturX.Core.Validator
                     });
             }
 
-            private FacturXValidationResult BuyerValidationUnknownError(FacturXAddressingline addrline, string result)
+            private FacturXValidationResult BuyerValidationUnknownError(FacturXAddressingline addressingline, string result)
             {
-                _logger.LogError("Unknown buyer validation result '{Result}' for addressing line '{AddressingLine}'", result, addrline);
+                _logger.LogError("Unknown buyer validation result '{Result}' for addressing line '{AddressingLine}'", result, addressingline);
                 throw new ArgumentOutOfRangeException(nameof(result), result, "Unexpected buyer validation result");
             }
 
@@ -105,26 +105,26 @@ namespace sellaRex.FacturX.Core.Validator
                     dynamicParameters: null);
             }
 
-            private static FacturXValidationResult SellerValidationUnkownAddressingLineError(AdditionalValidationContext context, FacturXAddressingline addrline)
+            private static FacturXValidationResult SellerValidationUnknownAddressingLineError(AdditionalValidationContext context, FacturXAddressingline addressingline)
             {
                 return FacturXValidationResult.FromFailure(
                     FacturXValidationErrors.GetErrorMessage(FacturXValidationErrors.Name.ClientUnauthorizedForSiren, context.Language),
                     dynamicParameters: new Dictionary<string, string>
                     {
                         { "seller-addressingline" , context.Language switch {
-                            FacturXValidationErrors.Language.FR => $"Ligne d'adressage '{addrline}'",
-                            _ => $"Addressing line '{addrline}'"
+                            FacturXValidationErrors.Language.FR => $"Ligne d'adressage '{addressingline}'",
+                            _ => $"Addressing line '{addressingline}'"
                         } }
                     });
             }
 
-            private FacturXValidationResult SellerValidationUnknownError(FacturXAddressingline addrline, string result)
+            private FacturXValidationResult SellerValidationUnknownError(FacturXAddressingline addressingline, string result)
             {
-                _logger.LogError("Unknown seller validation result '{Result}' for addressing line '{AddressingLine}'", result, addrline);
+                _logger.LogError("Unknown seller validation result '{Result}' for addressing line '{AddressingLine}'", result, addressingline);
                 throw new ArgumentOutOfRangeException(nameof(result), result, "Unexpected seller validation result");
             }
 
-            private async Task<(FacturXAddressingline? addrline, FacturXValidationResult validation)> ExtractAddrline(ICIIActor actorNode, FacturXValidationErrors.Language language, bool isSeller, ProcessingInstruction processingInstruction, CancellationToken cancellationToken)
+            private async Task<(FacturXAddressingline? addressingline, FacturXValidationResult validation)> ExtractAddressingline(ICIIActor actorNode, FacturXValidationErrors.Language language, bool isSeller, ProcessingInstruction processingInstruction, CancellationToken cancellationToken)
             {
                 var (siren, sirenValidation) = ExtractSiren(actorNode, language, isSeller, processingInstruction);
                 if (!sirenValidation.IsValid)
@@ -139,13 +139,13 @@ namespace sellaRex.FacturX.Core.Validator
                 }
 
                 var routingCode = actorNode.RoutingCode;
-                var (ourAddrLineValidation, addrline) = await _addressinglinesValidator.ExtractAndValidate(actorNode, language, isSeller, processingInstruction, cancellationToken);
-                if (!ourAddrLineValidation.IsValid)
+                var (addressinglineValidation, addressingline) = await _addressinglinesValidator.ExtractAndValidate(actorNode, language, isSeller, processingInstruction, cancellationToken);
+                if (!addressinglineValidation.IsValid)
                 {
-                    return (null, ourAddrLineValidation);
+                    return (null, addressinglineValidation);
                 }
-                var theirAddressinglines = new FacturXAddressingline(siren, siret, routingCode, addrline!);
-                return (theirAddressinglines, FacturXValidationResult.Valid());
+                var extracted = new FacturXAddressingline(siren, siret, routingCode, addressingline!);
+                return (extracted, FacturXValidationResult.Valid());
             }
 
             private static (string?, FacturXValidationResult) ExtractSiren(ICIIActor cii, FacturXValidationErrors.Language language, bool isSeller, ProcessingInstruction processingInstruction)
@@ -155,7 +155,7 @@ namespace sellaRex.FacturX.Core.Validator
                 {
                     if (isSeller || processingInstruction.IsBuyerMandatory())
                     {
-                        return (null, SirenIsManadatoryError(isSeller, language));
+                        return (null, SirenIsMandatoryError(isSeller, language));
                     }
                 }
 
@@ -186,7 +186,7 @@ namespace sellaRex.FacturX.Core.Validator
                 return (siret, FacturXValidationResult.Valid());
             }
 
-            private static FacturXValidationResult SirenIsManadatoryError(bool isSeller, FacturXValidationErrors.Language language)
+            private static FacturXValidationResult SirenIsMandatoryError(bool isSeller, FacturXValidationErrors.Language language)
             {
                 if (isSeller)
                 {
@@ -351,32 +351,32 @@ namespace sellaRex.FacturX.Core.Validator
 
             public async Task<(FacturXValidationResult, string?)> ExtractAndValidate(ICIIActor actor, FacturXValidationErrors.Language language, bool isSeller, ProcessingInstruction processingInstruction, CancellationToken cancellationToken = default)
             {
-                var addrline = actor.ElectronicAddress;
+                var addressingline = actor.ElectronicAddress;
                 if (await _featureManager.IsEnabledAsync("ValidateAddressingline", cancellationToken))
                 {
-                    if (string.IsNullOrWhiteSpace(addrline))
+                    if (string.IsNullOrWhiteSpace(addressingline))
                     {
                         if (isSeller || processingInstruction.IsBuyerMandatory())
                         {
                             return EmptyAddressinglineError(language, isSeller);
                         }
                     }
-                    if (!string.IsNullOrEmpty(addrline))
+                    if (!string.IsNullOrEmpty(addressingline))
                     {
-                        if ((addrline.Length == 9
-                            && !addrline.StartsWith(actor.Identifier, StringComparison.OrdinalIgnoreCase))
-                            || (addrline.Length > 9
-                            && !addrline.StartsWith(actor.Identifier + "_", StringComparison.OrdinalIgnoreCase)))
+                        if ((addressingline.Length == 9
+                            && !addressingline.StartsWith(actor.Identifier, StringComparison.OrdinalIgnoreCase))
+                            || (addressingline.Length > 9
+                            && !addressingline.StartsWith(actor.Identifier + "_", StringComparison.OrdinalIgnoreCase)))
                         {
-                            return AddressinglineDoesntmatchWithSiren(actor.Identifier, addrline, language, isSeller);
+                            return AddressinglineDoesntMatchWithSiren(actor.Identifier, addressingline, language, isSeller);
                         }
                     }
                 }
 
-                return (FacturXValidationResult.Valid(), addrline);
+                return (FacturXValidationResult.Valid(), addressingline);
             }
 
-            private static (FacturXValidationResult, string?) AddressinglineDoesntmatchWithSiren(string siren, string addrline, FacturXValidationErrors.Language language, bool isSeller)
+            private static (FacturXValidationResult, string?) AddressinglineDoesntMatchWithSiren(string siren, string addressingline, FacturXValidationErrors.Language language, bool isSeller)
             {
                 if (isSeller)
                 {
@@ -386,8 +386,8 @@ namespace sellaRex.FacturX.Core.Validator
                             new Dictionary<string, string>
                             {
                                 { "seller-addressingline", language switch {
-                                        FacturXValidationErrors.Language.FR => "La ligne d'adressage '" + addrline + "' n'est pas compatible avec le SIREN du vendeur '" + siren + "'.",
-                                        _ => "The addressing line '" + addrline + "' does not match seller SIREN '" + siren + "'."}
+                                        FacturXValidationErrors.Language.FR => "La ligne d'adressage '" + addressingline + "' n'est pas compatible avec le SIREN du vendeur '" + siren + "'.",
+                                        _ => "The addressing line '" + addressingline + "' does not match seller SIREN '" + siren + "'."}
                                 }
                             }), null);
                 }
@@ -397,8 +397,8 @@ namespace sellaRex.FacturX.Core.Validator
                      new Dictionary<string, string>
                      {
                         { "buyer-addressingline", language switch {
-                                FacturXValidationErrors.Language.FR => "La ligne d'adressage '" + addrline + "' n'est pas compatible avec le SIREN de l'acheteur " + siren + "'.",
-                                _ => "The addressing line '" + addrline + "' does not match buyer SIREN " + siren + "'."}
+                                FacturXValidationErrors.Language.FR => "La ligne d'adressage '" + addressingline + "' n'est pas compatible avec le SIREN de l'acheteur " + siren + "'.",
+                                _ => "The addressing line '" + addressingline + "' does not match buyer SIREN " + siren + "'."}
                         }
                      }), null);
 

@@ -14,7 +14,7 @@ namespace sellaRex.FacturX.Core.CIIExtensions
         /// <summary>
         /// The processing instruction value
         /// </summary>
-        private const string Processing_Instruction_Value = "BAR";
+        private const string ProcessingInstructionNoteSubject = "BAR";
 
         /// <summary>
         /// Gets or sets the number.
@@ -105,13 +105,13 @@ namespace sellaRex.FacturX.Core.CIIExtensions
                 node.IncludedNote ?? Array.Empty<NoteType>(),
                 d => Array.Exists(
                     d.SubjectCode ?? Array.Empty<CodeType>(),
-                    (CodeType s) => s.Value == Processing_Instruction_Value));
+                    (CodeType s) => s.Value == ProcessingInstructionNoteSubject));
 
             int idx = -1;
             return note?.SubjectCode?
                 .Where((s, i) =>
                 {
-                    if (idx == -1 && s.Value == Processing_Instruction_Value)
+                    if (idx == -1 && s.Value == ProcessingInstructionNoteSubject)
                     {
                         idx = i;
                         return true;

@@ -67,12 +67,12 @@ namespace sellaRex.FacturX.Core.CIIExtensions
                 return node.SpecifiedLegalOrganization.ID.Value;
             }
 
-            var tppIdentifier = node.ID ?? Array.Empty<IDType>();
+            var partyIdentifiers = node.ID ?? Array.Empty<IDType>();
 
             // 1st try : look in ram/ID. BR-CO-26 defines which scheme id is allowed
-            if (tppIdentifier.Select(id => id.schemeID).Intersect(AllowedIdentifierSchemeIDs).Any())
+            if (partyIdentifiers.Select(id => id.schemeID).Intersect(AllowedIdentifierSchemeIDs).Any())
             {
-                return tppIdentifier.First(id => AllowedIdentifierSchemeIDs.Contains(id.schemeID)).Value;
+                return partyIdentifiers.First(id => AllowedIdentifierSchemeIDs.Contains(id.schemeID)).Value;
             }
 
             var identifierSchemeID = AllowedIdentifierSchemeIDs

@@ -25,10 +25,10 @@ internal sealed class FacturXCdarValidator : IFacturXCdarValidator
         try
         {
             using XmlReader reader = XmlReader.Create(xmlPayload);
-            XElement docDocumentElement = XElement.Load(reader);
+            XElement root = XElement.Load(reader);
 
             // Check root element name
-            if (docDocumentElement.Name.LocalName == CdarRootElementLocalName)
+            if (root.Name.LocalName == CdarRootElementLocalName)
             {
                 return true;
             }
@@ -36,7 +36,7 @@ internal sealed class FacturXCdarValidator : IFacturXCdarValidator
             XNamespace ram = "urn:un:unece:uncefact:data:standard:ReusableAggregateBusinessInformationEntity:100";
 
             // Check GuidelineSpecifiedDocumentContextParameter value
-            XElement? context = docDocumentElement.Descendants(ram + "GuidelineSpecifiedDocumentContextParameter")
+            XElement? context = root.Descendants(ram + "GuidelineSpecifiedDocumentContextParameter")
                                             .FirstOrDefault();
             string? id = context?.Elements(ram + "ID")
                                 .FirstOrDefault()?.Value;

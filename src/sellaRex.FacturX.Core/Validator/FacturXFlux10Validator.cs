@@ -29,8 +29,8 @@ namespace sellaRex.FacturX.Core.Validator
             xmlPayload.Position = 0;
             try
             {
-                using var stream = XmlReader.Create(xmlPayload);
-                var document = XElement.Load(stream);
+                using var reader = XmlReader.Create(xmlPayload);
+                var document = XElement.Load(reader);
                 return document.Name.NamespaceName.Length == 0
                     && document.Name.LocalName == Flux10RootElementLocalName
                     && document.Elements().Any(e => e.Name.LocalName == Flux10ReportDocumentLocalName);

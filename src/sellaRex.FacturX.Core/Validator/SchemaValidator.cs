@@ -99,10 +99,10 @@ internal static class SchemaValidator
     private static XmlSchemaSet CreateFlux10SchemaSet()
     {
         var assetsPath = FacturXHelpers.GetFacturXAssetsDirectory(typeof(SchemaValidator).Assembly);
-        var indexSchemaPath = Path.Combine(assetsPath, "Schemas", "FLUX10");
+        var flux10SchemaDirectory = Path.Combine(assetsPath, "Schemas", "FLUX10");
 
         var schemaSet = new XmlSchemaSet { XmlResolver = new XmlUrlResolver() };
-        schemaSet.Add(null, Path.Combine(indexSchemaPath, "ereporting.xsd"));
+        schemaSet.Add(null, Path.Combine(flux10SchemaDirectory, "ereporting.xsd"));
 
         schemaSet.Compile();
 
