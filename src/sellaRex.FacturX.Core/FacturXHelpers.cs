@@ -33,8 +33,7 @@ internal static class FacturXHelpers
     public static string GetAssemblyDirectory(Assembly assembly)
     {
         var uri = new UriBuilder(assembly.CodeBase);
-        var path = Path.GetDirectoryName(Uri.UnescapeDataString(uri.Path));
-        return path;
+        return Path.GetDirectoryName(Uri.UnescapeDataString(uri.Path));
     }
 
     public static string GetFacturXAssetsDirectory(Assembly assembly)

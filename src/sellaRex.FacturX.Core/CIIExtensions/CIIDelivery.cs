@@ -28,7 +28,7 @@ namespace sellaRex.FacturX.Core.CIIExtensions
                 CultureInfo.InvariantCulture,
                 DateTimeStyles.None,
                 out DateTime date)
-                ? null : (DateTime?)date;
+                ? null : date;
         }
     }
 }

@@ -56,7 +56,7 @@ namespace sellaRex.FacturX.Core.CIIExtensions
             DueDate = node.SpecifiedTradePaymentTerms?.FirstOrDefault()?.DueDateDateTime?.Item is not DateTimeTypeDateTimeString dueDateAsString
                 || !DateTime.TryParseExact(
                     dueDateAsString.Value, "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime date)
-                ? null : (DateTime?)date;
+                ? null : date;
 
             InvoiceCurrency = node.InvoiceCurrencyCode.Value.ToString();
             TaxTotalAmount = Array.Find(

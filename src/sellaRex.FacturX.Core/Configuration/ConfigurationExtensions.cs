@@ -46,8 +46,8 @@ public static class ConfigurationExtensions
         // Register the Flux 10 e-reporting complete validator (XSD + Schematron rules S1.0–S3.x)
         services.TryAddSingleton<IFacturXFlux10Validator, FacturXFlux10Validator>();
 
-        services.TryAddSingleton<sellaRex.FacturX.Core.Validator.AdditionalValidators.ProcessingInstructionValidator>();
-        services.TryAddSingleton<sellaRex.FacturX.Core.Validator.AdditionalValidators.ExtractAddressinglineAndValidate>();
+        services.TryAddSingleton<ProcessingInstructionValidator>();
+        services.TryAddSingleton<ExtractAddressinglineAndValidate>();
 
         return services;
     }

@@ -140,11 +140,7 @@ internal class FacturXValidator : IFacturXValidator
         var error = FacturXValidationErrors.GetErrorMessage(FacturXValidationErrors.Name.InvalidFormat,
             FacturXValidationErrors.Language.EN);
 
-        var code = error.Code;
-        var message = error.Message;
-        var afnorReasonCode = error.AfnorReasonCode;
-        var afnorReasonMessage = error.AfnorReasonMessage;
-        _validationErrors.Add(new FacturXValidationFailure(code, message, afnorReasonCode,
-            afnorReasonMessage, new Dictionary<string, string> { { Guid.NewGuid().ToString(), e.Message } }));
+        _validationErrors.Add(new FacturXValidationFailure(error.Code, error.Message, error.AfnorReasonCode,
+            error.AfnorReasonMessage, new Dictionary<string, string> { { Guid.NewGuid().ToString(), e.Message } }));
     }
 }

@@ -30,7 +30,7 @@ namespace sellaRex.FacturX.Merge.Helpers
             if (document == null) throw new ArgumentNullException(nameof(document));
             if (options == null) throw new ArgumentNullException(nameof(options));
 
-            var xmp = ReadOrCreateXmp(document, out PdfDictionary existingMetadata);
+            var xmp = ReadOrCreateXmp(document, out PdfDictionary? existingMetadata);
 
             XNamespace rdf = "http://www.w3.org/1999/02/22-rdf-syntax-ns#";
             XNamespace pdfaId = "http://www.aiim.org/pdfa/ns/id/";
@@ -125,11 +125,11 @@ namespace sellaRex.FacturX.Merge.Helpers
 
         private static void WriteBackXmp(PdfDocument document, XDocument xmpDoc, PdfDictionary? existingMetadata)
         {
-            string declaration = xmpDoc.Declaration == null
+            string xmpText = xmpDoc.Declaration == null
                 ? xmpDoc.ToString(SaveOptions.DisableFormatting)
-                : xmpDoc.Declaration?.ToString() + xmpDoc.ToString(SaveOptions.DisableFormatting);
+                : xmpDoc.Declaration + xmpDoc.ToString(SaveOptions.DisableFormatting);
 
-            byte[] bytes = Encoding.UTF8.GetBytes(declaration);
+            byte[] bytes = Encoding.UTF8.GetBytes(xmpText);
 
             if (existingMetadata != null)
             {
@@ -202,10 +202,9 @@ namespace sellaRex.FacturX.Merge.Helpers
         {
             XNamespace rdf = "http://www.w3.org/1999/02/22-rdf-syntax-ns#";
             XNamespace pdfaId = "http://www.aiim.org/pdfa/ns/id/";
-            PdfDictionary? metaDictionary;
-            XDocument? xMP = GetXmp(pdfDocument, out metaDictionary);
+            XDocument? xmp = GetXmp(pdfDocument, out _);
 
-            string? part = xMP?.Root
+            string? part = xmp?.Root
                 ?.Element(rdf + "RDF")
                 ?.Elements(rdf + "Description")
                 .Elements(pdfaId + "part")
