@@ -16,11 +16,6 @@ namespace sellaRex.FacturX.Core.CIIExtensions
     public class CIISeller : CIITradeParty, ICIIActor
     {
         /// <summary>
-        /// The allowed identifier scheme i ds
-        /// </summary>
-        private static readonly string[] AllowedIdentifierSchemeIDs = { FacturXConstants.UEHorsFranceSchemeId, FacturXConstants.HorsUESchemeId, FacturXConstants.RIDET, FacturXConstants.TAHITI, FacturXConstants.Particulier };
-
-        /// <summary>
         /// Gets or sets the siret.
         /// </summary>
         /// <value>The siret.</value>

@@ -4,12 +4,18 @@ namespace sellaRex.FacturX.Core.CIIExtensions
     using System.Linq;
 
     using sellaRex.FacturX.Core.D22B;
+    using sellaRex.FacturX.Core.Validator;
 
     /// <summary>
     /// Class CIITradeParty.
     /// </summary>
     public abstract class CIITradeParty
     {
+        /// <summary>
+        /// The identifier scheme ids allowed for the seller and the buyer (BR-CO-26)
+        /// </summary>
+        private protected static readonly string[] AllowedIdentifierSchemeIDs = { FacturXConstants.UEHorsFranceSchemeId, FacturXConstants.HorsUESchemeId, FacturXConstants.RIDET, FacturXConstants.TAHITI, FacturXConstants.Particulier };
+
         /// <summary>
         /// Gets or sets the country code.
         /// </summary>
