@@ -198,20 +198,6 @@ namespace sellaRex.FacturX.Merge.Helpers
             return part == "3";
         }
 
-        internal static bool IsPDFA3(PdfDocument pdfDocument)
-        {
-            XNamespace rdf = "http://www.w3.org/1999/02/22-rdf-syntax-ns#";
-            XNamespace pdfaId = "http://www.aiim.org/pdfa/ns/id/";
-            XDocument? xmp = GetXmp(pdfDocument, out _);
-
-            string? part = xmp?.Root
-                ?.Element(rdf + "RDF")
-                ?.Elements(rdf + "Description")
-                .Elements(pdfaId + "part")
-                .FirstOrDefault()
-                ?.Value;
-
-            return part == "3";
-        }
+        internal static bool IsPDFA3(PdfDocument pdfDocument) => IsPDFA3(GetXmp(pdfDocument, out _));
     }
 }
