@@ -43,6 +43,14 @@ public class FacturXPdfTests
 
         Assert.True(service.IsPDFA3(facturX));
         Assert.Equal(InvoiceXml, (await new FacturXPdfExtractor().Extract(BinaryData.FromBytes(facturX))).ToArray());
+        using (var document = PdfReader.Open(new MemoryStream(facturX), PdfDocumentOpenMode.ReadOnly))
+        {
+            var filespec = (PdfDictionary)((PdfReference)document.Internals.Catalog.Elements.GetArray("/AF")!.Elements[0]).Value;
+            var embeddedFile = (PdfDictionary)((PdfReference)filespec.Elements.GetDictionary("/EF")!.Elements["/F"]).Value;
+            var checksum = embeddedFile.Elements.GetDictionary("/Params")!.Elements.GetString("/CheckSum");
+            Assert.Equal(System.Security.Cryptography.MD5.HashData(InvoiceXml), checksum.Select(c => (byte)c).ToArray());
+        }
+
 
         var descriptions = Xmp(facturX).Root!.Element(Rdf + "RDF")!.Elements(Rdf + "Description").ToArray();
         var fx = descriptions.Single(d => d.Element(Fx + "DocumentType") != null);

@@ -17,7 +17,7 @@ namespace sellaRex.FacturX.Merge.Helpers
             embeddedFileDict.Elements["/Subtype"] = new PdfName(mimeType);
 
             var paramsDict = new PdfDictionary(document);
-            paramsDict.Elements["/CheckSum"] = new PdfString(Utils.CalculateChecksum(xmlBytes));
+            paramsDict.Elements["/CheckSum"] = new PdfString(Utils.CalculateChecksum(xmlBytes), PdfStringEncoding.RawEncoding);
             paramsDict.Elements["/ModDate"] = new PdfString("D:" + DateTime.UtcNow.ToString("yyyyMMddHHmmss", CultureInfo.InvariantCulture) + "+00'00'");
             paramsDict.Elements["/Size"] = new PdfInteger(xmlBytes.Length);
             embeddedFileDict.Elements["/Params"] = paramsDict;

@@ -13,7 +13,7 @@ namespace sellaRex.FacturX.Merge.Helpers
                 var hash = md5.ComputeHash(data);
                 foreach (var b in hash)
                 {
-                    sb.Append(b.ToString("x2"));
+                    sb.Append((char)b);
                 }
             }
             return sb.ToString();
