@@ -84,6 +84,12 @@ public class CiiModelTests
         Assert.Equal(new DateTime(2026, 11, 10), cii.GetDelivery().DeliveryDate);
         Assert.Equal(FacturXFormat.Basic, cii.ParseFormat());
         Assert.Equal(header.Number, FacturXXmlSerializer.Deserialize(TestData.Unseekable(ValidBasicInvoice))!.GetHeader().Number);
+
+        var foreignParties = FacturXXmlSerializer.Deserialize(TestData.Document(ValidBasicInvoice,
+            ("<ram:ID schemeID=\"0002\">732829320</ram:ID>", ""), ("<ram:ID schemeID=\"0002\">356000000</ram:ID>", ""),
+            ("73282932000074</ram:GlobalID>", "73282932000074</ram:GlobalID><ram:GlobalID schemeID=\"0227\">US-77</ram:GlobalID><ram:GlobalID schemeID=\"0223\">DE-12</ram:GlobalID>"),
+            ("35600000000048</ram:GlobalID>", "35600000000048</ram:GlobalID><ram:GlobalID schemeID=\"0227\">GB-1</ram:GlobalID><ram:GlobalID schemeID=\"0227\">GB-2</ram:GlobalID>")))!;
+        Assert.Equal(("DE-12", "GB-1"), (foreignParties.GetSeller().Identifier, foreignParties.GetBuyer().Identifier));
     }
 
     [Fact]

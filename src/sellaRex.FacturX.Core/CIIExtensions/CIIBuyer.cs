@@ -63,11 +63,11 @@ namespace sellaRex.FacturX.Core.CIIExtensions
             }
 
             var identifierSchemeID = AllowedIdentifierSchemeIDs.Intersect(
-                node.GlobalID?.Select(id => id.schemeID) ?? Array.Empty<string>()).SingleOrDefault();
+                node.GlobalID?.Select(id => id.schemeID) ?? Array.Empty<string>()).FirstOrDefault();
 
             if (!string.IsNullOrEmpty(identifierSchemeID))
             {
-                return node.GlobalID!.Single(id => id.schemeID == identifierSchemeID).Value;
+                return node.GlobalID!.First(id => id.schemeID == identifierSchemeID).Value;
             }
 
             return string.Empty;
