@@ -98,6 +98,7 @@ public class FacturXValidatorTests
 
         Assert.Equal(["vld-0021"], Codes(await Validate(FacturXSellerValidationResult.InvalidAddressingline, FacturXBuyerValidationResult.Success)));
         Assert.Equal(["vld-0032"], Codes(await Validate(FacturXSellerValidationResult.MissingRegimeDeclaration, FacturXBuyerValidationResult.Success)));
+        await Assert.ThrowsAsync<System.ArgumentOutOfRangeException>(() => Validate(FacturXSellerValidationResult.InvalidUnknown, FacturXBuyerValidationResult.Success));
         var buyerFailure = Assert.Single((await Validate(FacturXSellerValidationResult.Success, FacturXBuyerValidationResult.InvalidAddressingline)).Errors);
         Assert.Equal(("vld-0020", "REJ_ADR", "Addressing line '356000000'"), (buyerFailure.Code, buyerFailure.AfnorReasonCode, buyerFailure.Details!["buyer-addressingline"]));
     }
@@ -134,6 +135,8 @@ public class FacturXValidatorTests
         var noSellerStreet = ("<ram:LineOne>12 rue de la République</ram:LineOne>", "");
         var french = Assert.Single((await validator.ValidateFacturXData(InvoiceWith(noSellerStreet), FacturXValidationErrors.Language.FR)).Errors);
         Assert.Equal("L'adresse du vendeur est obligatoire", french.Message);
+        var schemaFault = await Get<IFacturXValidator>(additionalValidators: false).ValidateFacturXData(InvoiceWith(("20261110", "10/11/2026")), FacturXValidationErrors.Language.FR);
+        Assert.Equal(["Le contenu du FacturX est mal formé"], schemaFault.Errors.Select(e => e.Message).Distinct());
 
         var multilingual = Assert.Single((await validator.ValidateFacturXDataMultilingual(InvoiceWith(noSellerStreet), CancellationToken.None)).ValidationFailures);
         Assert.Equal(("vld-0022", "The address of the seller is mandatory", "L'adresse du vendeur est obligatoire"),

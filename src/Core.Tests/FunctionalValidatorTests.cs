@@ -87,15 +87,50 @@ public class FunctionalValidatorTests
     }
 
     [Fact]
-    public void ForTestFailsWhenAnyOfItsValuesIsFalse()
+    public void TestResultsAreTakenAsXPathTruthValues()
     {
-        var invoice = new XPathDocument(new StringReader("<Lines><Quantity>1</Quantity><Quantity>2</Quantity></Lines>")).CreateNavigator();
-        FacturXValidationResult Evaluate(string test) => CommonValidationHelpers.EvaluateRuleForNode(invoice,
+        var invoice = new XPathDocument(new StringReader("<Lines><Quantity>1</Quantity><Quantity>2</Quantity><Paid>true</Paid><Paid>true</Paid></Lines>")).CreateNavigator();
+        FacturXValidationResult Evaluate(string test, bool includeErrorDetails = false) => CommonValidationHelpers.EvaluateRuleForNode(invoice,
             "EN16931", new FunctionalValidator.Types.Assert { Test = test, Id = "BR-Q" }, new FunctionalValidator.Types.Rule { Context = "/Lines" }, new Dictionary<XmlQualifiedName, string>(),
-            new XmlNamespaceManager(invoice.NameTable), FacturXValidationErrors.Name.FunctionalComplianceFailed, false);
+            new XmlNamespaceManager(invoice.NameTable), FacturXValidationErrors.Name.FunctionalComplianceFailed, includeErrorDetails);
 
         Assert.True(Evaluate("for $q in /Lines/Quantity return $q < 3").IsValid);
         Assert.False(Evaluate("for $q in /Lines/Quantity return $q < 2").IsValid);
+        Assert.True(Evaluate("for $p in /Lines/Paid return $p").IsValid);
+        Assert.False(Evaluate("for $q in /Lines/Quantity return $q").IsValid);
+        Assert.False(Evaluate("count(/Lines/Quantity) - 2").IsValid);
+        Assert.True(Evaluate("number(/Lines/Quantity[1]) div 2").IsValid);
+        var failed = Assert.Single(Evaluate("xs:date(/Lines/Quantity[1]) = current-date()", true).Errors);
+        Assert.StartsWith("Input string 1 has invalid format", failed.Details!["ErrorMessage"]);
+    }
+
+    [Fact]
+    public void RuleMessagesKeepTheSpacesAroundTheirValues()
+    {
+        var lines = new XPathDocument(new StringReader("<Lines><Quantity>1</Quantity></Lines>")).CreateNavigator();
+        var assert = new FunctionalValidator.Types.Assert();
+        using (var reader = XmlReader.Create(new StringReader("<assert test=\"Quantity > 1\" id=\"BR-Q\">Quantity <value-of select=\"Quantity\"/> &amp; price <value-of select=\"'0'\"/> must be &lt; 1</assert>")))
+        {
+            reader.MoveToContent();
+            assert.ReadXml(reader);
+        }
+
+        var failure = Assert.Single(CommonValidationHelpers.EvaluateRuleForNode(lines.SelectSingleNode("/Lines")!, "EN16931", assert, new FunctionalValidator.Types.Rule { Context = "/Lines" },
+            new Dictionary<XmlQualifiedName, string>(), new XmlNamespaceManager(lines.NameTable), FacturXValidationErrors.Name.FunctionalComplianceFailed, false).Errors);
+        Assert.Equal("Quantity 1 & price 0 must be < 1", failure.Details!["Message"]);
+    }
+
+    [Fact]
+    public void RelativeRuleContextsKeepTheirPredicates()
+    {
+        var lines = new XPathDocument(new StringReader("<a:Lines xmlns:a=\"urn:a\"><a:Line><a:Code>X</a:Code></a:Line><a:Line/></a:Lines>")).CreateNavigator();
+        var namespaces = new XmlNamespaceManager(lines.NameTable);
+        namespaces.AddNamespace("a", "urn:a");
+        var rule = new FunctionalValidator.Types.Rule { Context = "a:Line[ a:Code]" };
+        rule.Assertions.Add(new FunctionalValidator.Types.Assert { Test = "a:Code", Id = "BR-C" });
+
+        Assert.True(CommonValidationHelpers.EvaluateRule("EN16931", lines, rule, new FunctionalValidator.Types.Pattern(), namespaces,
+            FacturXValidationErrors.Name.FunctionalComplianceFailed, false, FacturXValidationErrors.Language.EN, false).IsValid);
     }
 
     [Fact]

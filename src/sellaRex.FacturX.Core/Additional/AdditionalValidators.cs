@@ -49,7 +49,7 @@ namespace sellaRex.FacturX.Core.Validator
                         }
                     }
                 }
-                catch (ArgumentException)
+                catch (ArgumentException ex) when (ex is not ArgumentOutOfRangeException)
                 {
                     return SirenIsMandatoryError(true, context.Language);
                 }

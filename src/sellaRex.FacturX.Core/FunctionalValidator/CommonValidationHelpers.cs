@@ -409,8 +409,8 @@ internal static class CommonValidationHelpers
             if (!string.IsNullOrWhiteSpace(ruleContext) && !ruleContext.StartsWith("/", StringComparison.Ordinal))
             {
                 ruleContext = "//" + ruleContext;
-                // Handle namespace prefixes in axis names (e.g., "process-chain c10:SpecifiedLineTradeAgreement")
-                var prefixedStepPattern = @"\s+\b(\w+?)\b:";
+                // Handle namespace prefixes in axis names (e.g., "process-chain c10:SpecifiedLineTradeAgreement"), outside predicates
+                var prefixedStepPattern = @"\s+\b(\w+?)\b:(?![^\[]*\])";
                 ruleContext = Regex.Replace(ruleContext, prefixedStepPattern, " //$1:");
             }
             var cleanedRuleContext = !string.IsNullOrWhiteSpace(ruleContext)
@@ -697,7 +697,7 @@ internal static class CommonValidationHelpers
                         return HandleValidationFailure(conformanceLevel, validationRule, rule, nav, includeErrorDetails, facturXValidationErrorsName, language: language, schematronContext: schematronContext, evaluatedVariables: evaluatedVariables);
                     }
                 }
-                else if (xPath2Result
+                else if (!xPath2Result
                     .OfType<XPathNavigator>()
                     .All(navigator =>
                         bool.TryParse(
@@ -740,7 +740,7 @@ internal static class CommonValidationHelpers
                 XPath2ResultType.Boolean => (bool)result!,
                 XPath2ResultType.Error => false,
                 XPath2ResultType.NodeSet => ((XPath2NodeIterator)result!).Count != 0,
-                XPath2ResultType.Number => int.TryParse(result!.ToString(), out var _),
+                XPath2ResultType.Number => Convert.ToDouble(result, System.Globalization.CultureInfo.InvariantCulture) is var number && number != 0 && !double.IsNaN(number),
                 XPath2ResultType.String => EvaluateResultByRuntimeType(result),
                 _ => EvaluateResultByRuntimeType(result)
             };
@@ -817,6 +817,9 @@ internal static class CommonValidationHelpers
         {
             rawMessage = ProcessValueOfTags(rawMessage, nav, schematronContext, evaluatedVariables);
         }
+
+        // The fragment holds its text escaped as XML; the message gives it back as plain text
+        rawMessage = System.Net.WebUtility.HtmlDecode(rawMessage);
 
         string code;
         string parsedMessage;
@@ -1074,7 +1077,7 @@ internal static class CommonValidationHelpers
                     result = navigator.XPath2Evaluate(xpathExpr, evaluatedVariables);
                     return true;
                 }
-                catch (Exception)
+                catch (Exception ex) when (ex is not Wmhelp.XPath2.XPath2Exception)
                 {
                     return false;
                 }
@@ -1090,7 +1093,7 @@ internal static class CommonValidationHelpers
                     result = navigator.XPath2Evaluate(freshExpr, evaluatedVariables);
                     return true;
                 }
-                catch (Exception)
+                catch (Exception ex) when (ex is not Wmhelp.XPath2.XPath2Exception)
                 {
                     return false;
                 }

@@ -14,6 +14,7 @@ namespace sellaRex.FacturX.Core.Validator;
 internal class FacturXValidator : IFacturXValidator
 {
     private readonly List<FacturXValidationFailure> _validationErrors = new();
+    private FacturXValidationErrors.Language _language;
     private readonly AdditionalValidatorsFactory _additionalValidatorsFactory;
 
     public string XsdVersion => GetXsdVersion();
@@ -63,6 +64,7 @@ internal class FacturXValidator : IFacturXValidator
         CancellationToken cancellationToken = default)
     {
         _validationErrors.Clear();
+        _language = language;
         try
         {
             payload.Position = 0;
@@ -137,8 +139,7 @@ internal class FacturXValidator : IFacturXValidator
 
     private void ValidationEventHandler(object? sender, ValidationEventArgs e)
     {
-        var error = FacturXValidationErrors.GetErrorMessage(FacturXValidationErrors.Name.InvalidFormat,
-            FacturXValidationErrors.Language.EN);
+        var error = FacturXValidationErrors.GetErrorMessage(FacturXValidationErrors.Name.InvalidFormat, _language);
 
         _validationErrors.Add(new FacturXValidationFailure(error.Code, error.Message, error.AfnorReasonCode,
             error.AfnorReasonMessage, new Dictionary<string, string> { { Guid.NewGuid().ToString(), e.Message } }));

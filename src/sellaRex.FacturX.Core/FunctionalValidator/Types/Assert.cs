@@ -17,7 +17,7 @@ namespace sellaRex.FacturX.Core.FunctionalValidator.Types
 
         private static string Clean(string value)
         {
-            return CleanRegex.Replace(value, " ").Trim();
+            return CleanRegex.Replace(value, " ");
         }
 
         public XmlSchema GetSchema()
@@ -58,7 +58,7 @@ namespace sellaRex.FacturX.Core.FunctionalValidator.Types
                         case XmlNodeType.Whitespace:
                         case XmlNodeType.SignificantWhitespace:
                         case XmlNodeType.Text:
-                            fragmentBuilder.Append(Clean(reader.Value));
+                            fragmentBuilder.Append(System.Security.SecurityElement.Escape(Clean(reader.Value)));
                             reader.Read();
                             break;
                         default:
