@@ -51,7 +51,6 @@ public class FacturXPdfTests
             Assert.Equal(System.Security.Cryptography.MD5.HashData(InvoiceXml), checksum.Select(c => (byte)c).ToArray());
         }
 
-
         var descriptions = Xmp(facturX).Root!.Element(Rdf + "RDF")!.Elements(Rdf + "Description").ToArray();
         var fx = descriptions.Single(d => d.Element(Fx + "DocumentType") != null);
         Assert.Equal(("INVOICE", "factur-x.xml", "1.0", "EXTENDED"),
